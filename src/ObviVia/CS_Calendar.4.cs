@@ -42,16 +42,16 @@ namespace GarlaNia.ObviVia {
     System.ComponentModel.CategoryAttribute("Data")
     ]
     public event EventHandler OnDateChanged {
-      add { d += value; }
-      remove { d -= value; }
+      add { fChangedHandler += value; }
+      remove { fChangedHandler -= value; }
     }
     [
     System.ComponentModel.DescriptionAttribute("Fires on post back when the month view has changed."),
     System.ComponentModel.CategoryAttribute("Data")
     ]
     public event MonthViewChangedEventHandler OnMonthViewChanged {
-      add { f += value; }
-      remove { f -= value; }
+      add { fMonthViewChangedHandler += value; }
+      remove { fMonthViewChangedHandler -= value; }
     }
     /// <summary>
     /// Parsed child tags are split out by type. A nested context menu and a month/year picker get
@@ -505,9 +505,9 @@ namespace GarlaNia.ObviVia {
         xSelectedDate=wPostDate;  // it will track any changes done to the control there
         // The fFiredOnDateChangedB guard lets OnDateChanged fire at most once per request, even
         // when more than one path detects the same change.
-        if (d!=null && !fFiredOnDateChangedB) {
+        if (fChangedHandler!=null && !fFiredOnDateChangedB) {
           fFiredOnDateChangedB=true;
-          d(this, EventArgs.Empty);
+          fChangedHandler(this, EventArgs.Empty);
         }
       }
     }

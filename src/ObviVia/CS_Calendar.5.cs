@@ -640,7 +640,7 @@ namespace GarlaNia.ObviVia
         // enabled and the browser supports both the picker and the client calendar.
         pTableCell.Controls.Add(fPopupMonthYearPicker);
         fPopupMonthYearPicker.ID = ID + "_MYP";
-        CS_MonthYearPicker wMYP = fPopupMonthYearPicker.xMonthYearPicker;
+        MonthYearPicker wMYP = fPopupMonthYearPicker.xMonthYearPicker;
 
         // Patch the Label onclick
         wControl.Attributes["onclick"] = fPopupMonthYearPicker.GetOnClickScript();

@@ -363,13 +363,13 @@ namespace GarlaNia.ObviVia {
       fLastYearViewed = Convert.ToInt16(newMonthToDisplay.Year);
 
       // Raise Events
-      if (selChanged && d != null) {
+      if (selChanged && fChangedHandler != null) {
         if (!fFiredOnDateChangedB) {
           fFiredOnDateChangedB = true;
-          d(this, EventArgs.Empty);
+          fChangedHandler(this, EventArgs.Empty);
         }
       }
-      if (f != null) {
+      if (fMonthViewChangedHandler != null) {
         if (prevLastMonthViewed != fLastMonthViewed || prevLastYearViewed != fLastYearViewed) {
           // When no month was recorded before, the previous month in the event args is rebuilt the
           // same way SetupControlAttributes chose the first month to show. Without this the
@@ -400,7 +400,7 @@ namespace GarlaNia.ObviVia {
                 break;
             }
           }
-          f(this, new MonthViewChangedEventArgs(fLastMonthViewed, fLastYearViewed, prevLastMonthViewed, prevLastYearViewed));
+          fMonthViewChangedHandler(this, new MonthViewChangedEventArgs(fLastMonthViewed, fLastYearViewed, prevLastMonthViewed, prevLastYearViewed));
         }
       }
 

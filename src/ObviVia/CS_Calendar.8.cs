@@ -464,7 +464,7 @@ namespace GarlaNia.ObviVia {
             // Cells in hidden rows get no border at all.
             if (cellRole != 13 && strOtherMonthDayCellBorderColor != "") {
               if (!showBreakLeftRightBordersB) {
-                if (verticalBorder == DayCellBorderSides.NoSides ||
+                if (verticalBorder == DayCellBorderSides.Both ||
                   verticalBorder == DayCellBorderSides.Horizontal) {
                   if (weekRowIndex == 0) {
                     dayCell.Style["border-top"] = "1px solid " + strOtherMonthDayCellBorderColor;
@@ -474,7 +474,7 @@ namespace GarlaNia.ObviVia {
                     dayCell.Style["border-bottom"] = "1px solid " + strOtherMonthDayCellBorderColor;
                   }
                 }
-                if (verticalBorder == DayCellBorderSides.NoSides ||
+                if (verticalBorder == DayCellBorderSides.Both ||
                   verticalBorder == DayCellBorderSides.Vertical) {
                   dayCell.Style["border-left"] = "1px solid " + strOtherMonthDayCellBorderColor;
                   if (dayPos == 6) {

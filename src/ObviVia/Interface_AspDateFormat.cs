@@ -97,7 +97,7 @@ namespace GarlaNia.ObviVia
         CS_Calendar lCalendar = this.xCalendar;
         lCalendar.xLicensing = this.xLicensing;
         // The context menu gets the licensing value only when it will be used.
-        if (lCalendar.xEnableContextMenuB || lCalendar.xHelpButtonHorzPlacement != HelpButtonHorzPlacement.none) 
+        if (lCalendar.xEnableContextMenuB || lCalendar.xHelpButtonHorzPlacement != HeaderButtonHorzPlacement.None) 
           lCalendar.xContextMenu.xLicensing = this.xLicensing;
 
         // Lower-cased enum name, e.g. NoApplyCmd becomes "noapplycmd".

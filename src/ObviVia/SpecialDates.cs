@@ -474,7 +474,7 @@ namespace GarlaNia.ObviVia
 				if ( lYear >= pSpecialAnnualDate.xMinYear && lYear <= pSpecialAnnualDate.xMaxYear ) {
 					try {
 						DateTime lDate;
-						if ( pSpecialAnnualDate.xMode == VMonthDay.ByDayNumber )
+						if ( pSpecialAnnualDate.xMode == SpecialAnnualDate.Mode.Day )
 							lDate = new DateTime(lYear, (int)pSpecialAnnualDate.xMonth, (int)pSpecialAnnualDate.xDayOffset);
 						else {
 							// WEEK, DAYOFWEEK, MONTH  
