@@ -7,6 +7,7 @@ results=$(mktemp -d)
 trap 'rm -rf "$results"' EXIT
 passed=0; failed=0
 
+export MONO_IOMAP=all   # ValidateLicense ends the licence folder with a backslash
 run=(dotnet test tests/ObviVia.Tests --logger "trx;LogFileName=$results/dotnet.trx")
 if [ -z "${DISPLAY:-}" ]; then run=(xvfb-run -a "${run[@]}"); fi
 "${run[@]}"

@@ -440,7 +440,7 @@ namespace GarlaNia.LicensingEngine
 				{
 					// This relies on the sorted order: a duplicate code always sits directly after
 					// its twin.
-					if (lastCode==regCode)
+					if (string.Compare(lastCode,regCode,true)==0)
 						throw new LicenseException("More than one license file contains the same registration code/serial number. All license files must have unique codes.");
 					lastCode=regCode;
 				}

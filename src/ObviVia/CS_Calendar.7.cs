@@ -261,9 +261,38 @@ namespace GarlaNia.ObviVia {
 
     public void RaisePostBackEvent(string pEventArgument) {
         bool selChanged= false;
-        // fLastMonthViewed is -1 when no month has been viewed yet. The navigation cases then
-        // start from DateTime.MinValue, and the range clamp below can still move the result.
-        DateTime newMonthToDisplay = fLastMonthViewed == -1 ? DateTime.MinValue : new DateTime(fLastYearViewed, fLastMonthViewed, 1);
+      int prevLastMonthViewed = fLastMonthViewed;
+      int prevLastYearViewed= fLastYearViewed;
+      // When no month was recorded before, the month on display is rebuilt the same way
+      // SetupControlAttributes chose the first month to show. The navigation cases start from it,
+      // and the handler receives it as the old month.
+      if (prevLastMonthViewed == -1) {
+        // Grab the value of the current month.
+        DateTime todays_date = DateTime.Today;
+        if (xTodaysDate != System.DateTime.MinValue)
+          todays_date = xTodaysDate;
+        prevLastMonthViewed = todays_date.Month;
+        prevLastYearViewed = todays_date.Year;
+        switch (xInitialMonthViewMode) {
+          case InitialMonthViewMode.Today:
+            // today's date already set, do nothing
+            break;
+          case InitialMonthViewMode.Selected:
+            // Undefined?
+            if (this.xIsEmpty == false) {
+              prevLastMonthViewed = xSelectedDate.Month;
+              prevLastYearViewed = xSelectedDate.Year;
+            }
+            break;
+          case InitialMonthViewMode.InitialMonthView:
+            if (xInitialMonthView != System.DateTime.MinValue) {
+              prevLastMonthViewed = xInitialMonthView.Month;
+              prevLastYearViewed = xInitialMonthView.Year;
+            }
+            break;
+        }
+      }
+        DateTime newMonthToDisplay = new DateTime(prevLastYearViewed, prevLastMonthViewed, 1);
 
         switch (pEventArgument) 
         {
@@ -354,9 +383,6 @@ namespace GarlaNia.ObviVia {
       else if (xMaxDate != DateTime.MinValue && newMonthToDisplay > xMaxDate)
         newMonthToDisplay = xMaxDate;
 
-      int prevLastMonthViewed = fLastMonthViewed;
-      int prevLastYearViewed= fLastYearViewed;
-
       // The month and year are kept as shorts so that LoadViewState can cast them straight back
       // with (short).
       fLastMonthViewed = Convert.ToInt16(newMonthToDisplay.Month);
@@ -371,35 +397,6 @@ namespace GarlaNia.ObviVia {
       }
       if (fMonthViewChangedHandler != null) {
         if (prevLastMonthViewed != fLastMonthViewed || prevLastYearViewed != fLastYearViewed) {
-          // When no month was recorded before, the previous month in the event args is rebuilt the
-          // same way SetupControlAttributes chose the first month to show. Without this the
-          // handler would receive -1 as the old month.
-          if (prevLastMonthViewed == -1) {
-            // Grab the value of the current month.
-            DateTime todays_date = DateTime.Today;
-            if (xTodaysDate != System.DateTime.MinValue)
-              todays_date = xTodaysDate;
-            prevLastMonthViewed = todays_date.Month;
-            prevLastYearViewed = todays_date.Year;
-            switch (xInitialMonthViewMode) {
-              case InitialMonthViewMode.Today:
-                // today's date already set, do nothing
-                break;
-              case InitialMonthViewMode.Selected:
-                // Undefined?
-                if (this.xIsEmpty == false) {
-                  prevLastMonthViewed = xSelectedDate.Month;
-                  prevLastYearViewed = xSelectedDate.Year;
-                }
-                break;
-              case InitialMonthViewMode.InitialMonthView:
-                if (xInitialMonthView != System.DateTime.MinValue) {
-                  prevLastMonthViewed = xInitialMonthView.Month;
-                  prevLastYearViewed = xInitialMonthView.Year;
-                }
-                break;
-            }
-          }
           fMonthViewChangedHandler(this, new MonthViewChangedEventArgs(fLastMonthViewed, fLastYearViewed, prevLastMonthViewed, prevLastYearViewed));
         }
       }

@@ -114,8 +114,16 @@ namespace GarlaNia.ObviVia {
               }
               break;
             case InitialMonthViewMode.InitialMonthView:
+              if (xInitialMonthView != DateTime.MinValue)
+              {
                 currentMonth = xInitialMonthView.Month;
                 currentYear = xInitialMonthView.Year;
+              }
+              else   // not set
+              {
+                currentMonth = todaysDate.Month;
+                currentYear = todaysDate.Year;
+              }
               break;
           }
         }

@@ -466,7 +466,7 @@ namespace GarlaNia.ObviVia
 
 			if (this.xAutoTransferToMYPickerID != "")
 			{
-				// Handle reference to the CS_MonthYearPicker
+				// Handle reference to the MonthYearPicker
 				Control c = GarlaNia.ObviVia.CommonFunctions.FindControlByID(this, xAutoTransferToMYPickerID);
 				if (c == null)
 				{
@@ -485,7 +485,7 @@ namespace GarlaNia.ObviVia
 					}
 					else
 					{
-						throw new ArgumentException("xAutoTransferToMYPickerID contains " + xAutoTransferToMYPickerID + " which is not a CS_Calendar class.");
+						throw new ArgumentException("xAutoTransferToMYPickerID contains " + xAutoTransferToMYPickerID + " which is not a MonthYearPicker class.");
 					}
 				}
 			}

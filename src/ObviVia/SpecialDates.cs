@@ -518,6 +518,7 @@ namespace GarlaNia.ObviVia
 							pSpecialAnnualDate.xLabel, 
 							pSpecialAnnualDate.xCssClass, pSpecialAnnualDate.xOtherMonthCssClass, 
 							pSpecialAnnualDate.xDayCellFormatting) ;
+						lSSD.Owner = this;
 
 						pList.Add(lSSD);
 					} catch (System.Exception) {

@@ -34,11 +34,17 @@ namespace GarlaNia.ObviVia
       // With no maximum, a very large duration is displayed in the message instead of a blank.
       string vsMaxTime = "";
       if (pTimeControl.xMaxTime == TimeSpan.MinValue)
-        vsMaxTime = pTimeControl.TimeSpanToString(pTimeControl.ConvertToTimeSpan(99999, 59, 95));
+        vsMaxTime = pTimeControl.TimeSpanToString(pTimeControl.ConvertToTimeSpan(99999, 59, 59));
       else
         vsMaxTime = pTimeControl.TimeSpanToString(pTimeControl.xMaxTime);
+      // With no minimum, zero is displayed, as the control itself does.
+      string vsMinTime = "";
+      if (pTimeControl.xMinTime == TimeSpan.MinValue)
+        vsMinTime = pTimeControl.TimeSpanToString(TimeSpan.Zero);
+      else
+        vsMinTime = pTimeControl.TimeSpanToString(pTimeControl.xMinTime);
       // ErrorMessage may hold {0} for the minimum and {1} for the maximum.
-      ErrorMessage = string.Format(ErrorMessage, pTimeControl.TimeSpanToString( pTimeControl.xMinTime), vsMaxTime );
+      ErrorMessage = string.Format(ErrorMessage, vsMinTime, vsMaxTime );
     }
 
     protected override string GetCSEvaluationFunction()

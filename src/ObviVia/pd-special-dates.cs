@@ -412,7 +412,7 @@ namespace GarlaNia.ObviVia
                 return fDayOffset;
              }
          set {
-                if (fDayOffset > 0 && fDayOffset <= 31)
+                if (value > 0 && value <= 31)
                    fDayOffset = value;
                    else
                    throw new System.ArgumentException("xDayOffset must be between 1 and 31.");
@@ -431,7 +431,7 @@ namespace GarlaNia.ObviVia
                 return fWeekOffset;
              }
          set {
-                if (fWeekOffset != 0)
+                if (value != 0)
                    fWeekOffset = value;
                    else
                    throw new System.ArgumentException("xWeekOffset cannot be 0. Use 1 for the first week containing xDayOfWeek. Use -1 for the last week containing xDayOfWeek.");

@@ -531,7 +531,7 @@ namespace GarlaNia.PopupBaseClasses
           fToggleButton.Value = xToggleText;
           if (fCssClass != "")
           {
-            fToggleButton.Attributes["className"] = fCssClass;
+            fToggleButton.Attributes["class"] = fCssClass;
           }
           oToggle =  fToggleButton;
           break;

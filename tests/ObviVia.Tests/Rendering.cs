@@ -1,0 +1,23 @@
+using System.IO;
+using System.Web.UI;
+
+// The design-time route: RenderAtDesignTime (as the designers call it), then RenderControl.
+public static class Rendering
+{
+  public static string AtDesignTime(Control control, System.Action designTime)
+  {
+    string html = null;
+    var run = TestPage.Run(p => {
+      p.EnableEventValidation = false;
+      p.Form1.Controls.Add(control);
+      p.Load += (s, e) => {
+        designTime();
+        var sw = new StringWriter();
+        control.RenderControl(new HtmlTextWriter(sw));
+        html = sw.ToString();
+      };
+    });
+    if (html == null) throw new System.Exception("design-time rendering failed", run.error);
+    return html;
+  }
+}
