@@ -274,7 +274,7 @@ namespace GarlaNia.ObviVia {
                   // The postback call is appended after the date script, so the boxes are filled
                   // before the page posts back.
                   if (fAutoPostBackB)
-                    lScript += Page.GetPostBackClientEvent(this, "OnSelection");
+                    lScript += Page.GetPostBackClientEvent(this, "OnSelection") + ";";
                   lC.xItems.AddCommand(0, lItem.xName, "", lScript);
                 }
                 else 

@@ -1,0 +1,123 @@
+// DateTextBox.js: DateTextBox D1 (range end D2 with 2 minimum days, min 2020-01-01, max
+// 2030-12-31, today 2026-12-13) and D2 of dtb.html; MonthYearTextBox M1 of mytb.html.
+const test = require('node:test');
+const assert = require('node:assert');
+const { load } = require('./page');
+
+// The page with its postbacks recorded instead of submitted.
+function dtbPage(fixture = 'dtb.html') {
+  const page = load(fixture);
+  page.posts = [];
+  page.window.__doPostBack = (target, argument) => page.posts.push(target + ':' + argument);
+  return page;
+}
+
+function change(page, id, text) {
+  const box = page.byId(id);
+  box.value = text;
+  box.dispatchEvent(new page.window.Event('change'));
+  return box;
+}
+
+test('a shorthand entry is rewritten in the box order; an invalid one gets the error colours', () => {
+  const page = dtbPage();
+  assert.strictEqual(change(page, 'D1', '32521').value, '03/25/2021');
+  assert.deepStrictEqual(page.posts, ['D1:']);
+  assert.strictEqual(page.byId('D1').style.color, '');
+  change(page, 'D1', '13/45/2020');
+  assert.strictEqual(page.byId('D1').style.color, 'red');
+  assert.deepStrictEqual(page.posts, ['D1:'], 'an invalid date does not post back');
+});
+
+test('parsing: month names, two-digit years around the century break, missing parts from today', () => {
+  const page = dtbPage();
+  const box = page.byId('D1');
+  const parse = (text) => { const d = page.window.DTB_Parse(box, text); return d ? [d.getFullYear(), d.getMonth() + 1, d.getDate()] : d; };
+  assert.deepStrictEqual(parse('mar/7/21'), [2021, 3, 7]);
+  assert.deepStrictEqual(parse('September/7/49'), [2049, 9, 7]);
+  assert.deepStrictEqual(parse('9/7/50'), [1950, 9, 7]);
+  assert.deepStrictEqual(parse('9/7'), [2026, 9, 7]);
+  assert.deepStrictEqual(parse('2/30/2021'), false);
+  assert.deepStrictEqual(parse('2/3/10000'), false);
+  assert.strictEqual(parse('  '), null);
+});
+
+test('the next-day, next-month and today keys change the date', () => {
+  const page = dtbPage();
+  const box = page.byId('D1');
+  // The command keys as the server writes them for a browser with named keys (IE).
+  box.setAttribute('CmdKeys', '{#40|1}{,|1}{#38|2}{.|2}{#34|3}{#33|4}{T|10}{S|14}');
+  box.value = '01/31/2021';
+  assert.strictEqual(page.key('D1', '.'), false);
+  assert.strictEqual(box.value, '02/01/2021');
+  page.key('D1', 'PageUp', { keyCode: 33 });
+  assert.strictEqual(box.value, '03/01/2021');
+  box.value = '01/31/2021';
+  page.key('D1', 'PageUp', { keyCode: 33 });
+  assert.strictEqual(box.value, '02/28/2021', 'the day is kept within the new month');
+  page.key('D1', 't');
+  assert.strictEqual(box.value, '12/13/2026');
+  assert.strictEqual(box.getAttribute('Dirty'), 'true');
+  page.key('D1', 's');
+  assert.strictEqual(box.value, '07/04/2024');
+});
+
+test('typing: digits and the separator pass, letters only with month names or the parser filter', () => {
+  const page = dtbPage();
+  assert.strictEqual(page.key('D2', '5'), true);
+  assert.strictEqual(page.key('D2', 'x'), false, 'D2 takes no month names');
+  assert.strictEqual(page.key('D1', 'x'), true, 'D1 takes month names');
+  assert.strictEqual(page.key('D2', '*'), false);
+});
+
+test('a date past the maximum is refused with the out-of-range message', () => {
+  const page = dtbPage();
+  const box = page.byId('D1');
+  box.setAttribute('ErrAOC', 'true');
+  change(page, 'D1', '1/1/2031');
+  assert.deepStrictEqual(page.window.alerts, ['The date must be between 01/01/2020 and 12/31/2030.']);
+  assert.strictEqual(box.style.color, 'red');
+  assert.deepStrictEqual(page.posts, []);
+});
+
+test('a range end earlier than the start plus the minimum days is moved; so is a start after the end', () => {
+  const page = dtbPage();
+  page.byId('D2').value = '03/26/2021';
+  change(page, 'D1', '03/25/2021');
+  assert.strictEqual(page.byId('D2').value, '03/27/2021');
+  change(page, 'D2', '03/20/2021');
+  assert.strictEqual(page.byId('D1').value, '03/18/2021');
+});
+
+test('the popup calendar shows the box date, and the day picked is written back', () => {
+  const page = dtbPage();
+  page.byId('D1').value = '03/25/2021';
+  page.click('D1_PU_TG');
+  assert.ok(page.visible('D1_PU_PN'));
+  assert.strictEqual(page.byId('D1_PU_PN_MonthYearLabel').textContent, 'March 2021');
+  const selected = page.byId('D1_PU_PN').getAttribute('SelectedCell');
+  assert.strictEqual(page.byId(selected).textContent, '25');
+  // March 2021 starts on a Monday: cell 1 is February 28, cell 11 is March 10.
+  assert.strictEqual(page.byId('D1_PU_PN_11').textContent, '10');
+  page.click('D1_PU_PN_11');
+  assert.strictEqual(page.byId('D1').value, '03/10/2021');
+  assert.deepStrictEqual(page.posts, ['D1:']);
+  assert.ok(!page.visible('D1_PU_PN'), 'picking a day closes the popup');
+  assert.deepStrictEqual(page.errors, []);
+});
+
+test('the month/year picker writes the month and year to a MonthYearTextBox', () => {
+  const page = dtbPage('mytb.html');
+  page.byId('M1').value = '05/2022';
+  page.click('M1_PU_TG');
+  assert.ok(page.visible('M1_PU_PN'));
+  assert.strictEqual(page.byId('M1_PU_PN_Month').value, '5');
+  assert.strictEqual(page.byId('M1_PU_PN_YC_0').textContent, '2017');
+  assert.strictEqual(page.byId('M1_PU_PN_YC_0').getAttribute('InRange'), 'false', 'before the minimum year');
+  page.click('M1_PU_PN_MC_7');
+  page.click('M1_PU_PN_YC_6');
+  page.click('M1_PU_PN_OK');
+  assert.strictEqual(page.byId('M1').value, '08/2023');
+  assert.ok(!page.visible('M1_PU_PN'));
+  assert.deepStrictEqual(page.errors, []);
+});
