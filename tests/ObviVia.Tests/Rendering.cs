@@ -13,7 +13,8 @@ public static class Rendering
       p.Load += (s, e) => {
         designTime();
         var sw = new StringWriter();
-        control.RenderControl(new HtmlTextWriter(sw));
+        // Text boxes render only inside their form.
+        (control is System.Web.UI.WebControls.TextBox ? p.Form1 : control).RenderControl(new HtmlTextWriter(sw));
         html = sw.ToString();
       };
     });
