@@ -21,4 +21,35 @@ public class QuickDateMenuTests
     Assert.Equal("DTB_SetDateValue('D1',new Date(2026,11,1),true);DTB_SetDateValue('D2',new Date(2026,11,31),true);__doPostBack('Q1','OnSelection');",
       item.xOnClickScript);
   }
+
+  [Fact] // QDM-02
+  public void SelectionPostBackRaisesOnSelection()
+  {
+    var menu = new QuickDateMenu { ID = "Q1" };
+    int selections = 0;
+    menu.OnSelection += (s, e) => selections++;
+    ((System.Web.UI.IPostBackEventHandler)menu).RaisePostBackEvent("OnSelection");
+    ((System.Web.UI.IPostBackEventHandler)menu).RaisePostBackEvent("Other");
+    Assert.Equal(1, selections);
+  }
+
+  [Fact] // QDM-03: relative dates by period and offsets, and the preset ranges
+  public void SmartDatesAndQuickRangesComputeRelativeDates()
+  {
+    var endOfMonth = new SmartDate { xDateType = DateType.Relative, xPeriodType = PeriodType.Month, xPeriodOffset = 0, xDayOffset = -1 };
+    Assert.Equal(new DateTime(2024, 2, 29), endOfMonth.GetDate(new DateTime(2024, 2, 15)));
+    var today = new DateTime(2024, 5, 15);   // a Wednesday
+    DateTime[] Range(QuickRange range)
+    {
+      var item = new QuickDateItem { xName = "x", xQuickRange = range };
+      item.SetupQuickRange();
+      return new[] { item.xStartDate.GetDate(today), item.xEndDate.GetDate(today) };
+    }
+    Assert.Equal(new[] { new DateTime(2024, 5, 12), new DateTime(2024, 5, 18) }, Range(QuickRange.ThisWeek));
+    Assert.Equal(new[] { new DateTime(2024, 1, 1), new DateTime(2024, 3, 31) }, Range(QuickRange.LastQuarter));
+    Assert.Equal(new[] { new DateTime(2024, 1, 1), today }, Range(QuickRange.YearToDate));
+    var open = new QuickDateItem { xName = "All", xQuickRange = QuickRange.EarliestToEnd };
+    Assert.Equal("DTB_SetDateValue('D1',null,true);DTB_SetDateValue('D2',null,true);", open.GetScript(today, "D1", "D2", true));
+    Assert.Equal("DTB_SetDateValue('D1',new Date(1,0,1),true);DTB_SetDateValue('D2',new Date(9999,11,31),true);", open.GetScript(today, "D1", "D2", false));
+  }
 }
