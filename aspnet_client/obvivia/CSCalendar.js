@@ -33,7 +33,7 @@ function CSC_SetSelection(pCalendar, pDate)
 // The first of the month in view.
 function CSC_View(pCalendar)
 {
-  var vToday = CSC_Today(pCalendar);
+  var vToday = PDP_Today(pCalendar);
   var vYear = parseInt(PDP_Attr(pCalendar, 'Year', String(vToday.getFullYear())), 10);
   var vMonth = parseInt(PDP_Attr(pCalendar, 'Month', String(vToday.getMonth())), 10);
   return new Date(vYear, vMonth, 1);
@@ -50,17 +50,6 @@ function CSC_SetView(pCalendar, pDate)
     vView = new Date(vMax.getFullYear(), vMax.getMonth(), 1);
   PDP_SetAttr(pCalendar, 'Month', vView.getMonth());
   PDP_SetAttr(pCalendar, 'Year', vView.getFullYear());
-}
-
-function CSC_Today(pCalendar)
-{
-  var vToday = PDP_GetAttrDate(pCalendar, 'Today');
-  if (vToday == null)
-  {
-    vToday = new Date();
-    vToday = new Date(vToday.getFullYear(), vToday.getMonth(), vToday.getDate());
-  }
-  return vToday;
 }
 
 // The date of the first cell: the first of the month, moved back to the first day of the week.
@@ -106,7 +95,7 @@ function CSC_Render(pCalendar)
   var vView = CSC_View(pCalendar);
   var vFirst = CSC_FirstCellDate(pCalendar);
   var vSelected = CSC_Selection(pCalendar);
-  var vToday = CSC_Today(pCalendar);
+  var vToday = PDP_Today(pCalendar);
   var vSpecial = PDP_GetAttrDate(pCalendar, 'Special');
   var vMin = PDP_GetAttrDate(pCalendar, 'Min'), vMax = PDP_GetAttrDate(pCalendar, 'Max');
   var vFirstDay = parseInt(PDP_Attr(pCalendar, 'FDOW', '0'), 10);
@@ -515,7 +504,7 @@ function CSC_ShowToday(pCalId, pFlag)
 {
   var vCalendar = PDP_GetById(pCalId);
   if (vCalendar != null)
-    CSC_Select(vCalendar, CSC_Today(vCalendar), true);
+    CSC_Select(vCalendar, PDP_Today(vCalendar), true);
 }
 
 function CSC_ShowSpecial(pCalId, pFlag)

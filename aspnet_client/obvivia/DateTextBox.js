@@ -28,18 +28,6 @@ function DTB_HasPart(pBox, pLetter)
   return PDP_Attr(pBox, 'DateOrder', 'M D YYYY').indexOf(pLetter) >= 0;
 }
 
-// The server's today.
-function DTB_Today(pBox)
-{
-  var vToday = PDP_GetAttrDate(pBox, 'Today');
-  if (vToday == null)
-  {
-    vToday = new Date();
-    vToday = new Date(vToday.getFullYear(), vToday.getMonth(), vToday.getDate());
-  }
-  return vToday;
-}
-
 // Inserts the separators into text without any, as AutoFillInDateSeparators does: "82504" in
 // M/D/Y order gives "8/25/04".
 function DTB_FillInSeparators(pBox, pText)
@@ -128,7 +116,7 @@ function DTB_Parse(pBox, pText)
   var vSep = DTB_Sep(pBox);
   if (vText.length > 2 && vText.indexOf(vSep) < 0)
     vText = DTB_FillInSeparators(pBox, vText);
-  var vToday = DTB_Today(pBox);
+  var vToday = PDP_Today(pBox);
   var vParts = DTB_Order(pBox);
   var vTexts = vText.split(vSep);
   var vYear = 0, vMonth = 0, vDay = 0;
@@ -251,25 +239,6 @@ function DTB_LastDate(pBox)
 
 //---------------------------------------------------------------- change processing
 
-// Shows or clears the error look, and for an error alerts and refocuses as the box asks.
-function DTB_ShowError(pBox, pMessage)
-{
-  if (pMessage == null)
-  {
-    pBox.style.color = PDP_Attr(pBox, 'OrigFC');
-    pBox.style.backgroundColor = PDP_Attr(pBox, 'OrigBC');
-    return;
-  }
-  if (PDP_Attr(pBox, 'ErrFC') != '')
-    pBox.style.color = PDP_Attr(pBox, 'ErrFC');
-  if (PDP_Attr(pBox, 'ErrBC') != '')
-    pBox.style.backgroundColor = PDP_Attr(pBox, 'ErrBC');
-  if (PDP_Attr(pBox, 'ErrAOC') == 'true' && pMessage != '')
-    alert(pMessage);
-  if (PDP_Attr(pBox, 'FOErr') == 'true')
-    setTimeout(function () { try { pBox.focus(); pBox.select(); } catch (e) {} }, 0);
-}
-
 // Cleans up the text, checks the range, keeps the range partner apart, updates a linked
 // calendar or picker and calls the page's function. Returns whether the date is valid.
 function DTB_Change(pBox)
@@ -277,7 +246,7 @@ function DTB_Change(pBox)
   var vDate = DTB_Parse(pBox, pBox.value);
   if (vDate === false)
   {
-    DTB_ShowError(pBox, PDP_Attr(pBox, 'InvalidMsg'));
+    PDP_ShowError(pBox, PDP_Attr(pBox, 'InvalidMsg'));
     return false;
   }
   pBox.value = DTB_Format(pBox, vDate);
@@ -286,10 +255,10 @@ function DTB_Change(pBox)
   var vMin = DTB_Min(pBox), vMax = DTB_Max(pBox);
   if (vDate != null && ((vMin != null && vDate < vMin) || (vMax != null && vDate > vMax)))
   {
-    DTB_ShowError(pBox, PDP_Attr(pBox, 'OutOfRangeMsg'));
+    PDP_ShowError(pBox, PDP_Attr(pBox, 'OutOfRangeMsg'));
     return false;
   }
-  DTB_ShowError(pBox, null);
+  PDP_ShowError(pBox, null);
   if (vDate != null)
     DTB_KeepRange(pBox, vDate);
   DTB_UpdateLinked(pBox, vDate);
@@ -357,7 +326,7 @@ function DTB_SetAndSubmit(pBox, pDate)
 function DTB_CurrentOrToday(pBox)
 {
   var vDate = DTB_Parse(pBox, pBox.value);
-  return vDate ? vDate : DTB_Today(pBox);
+  return vDate ? vDate : PDP_Today(pBox);
 }
 
 function DTB_Editable(pBox)
@@ -444,25 +413,12 @@ function DTB_ClickToggle(pPopupId)
 
 function DTB_OnFocus(pId, pStatusText)
 {
-  var vBox = PDP_GetById(pId);
-  if (pStatusText)
-    window.status = pStatusText;
-  if (vBox != null)
-    PDP_SetAttr(vBox, 'LastText', vBox.value);
+  PDP_BoxFocus(pId, pStatusText);
 }
 
 function DTB_OnBlur(pId, pFlag)
 {
-  var vBox = PDP_GetById(pId);
-  if (pFlag)
-    window.status = '';
-  if (vBox == null || PDP_Attr(vBox, 'Dirty') != 'true')
-    return;
-  PDP_SetAttr(vBox, 'Dirty', 'false');
-  if (typeof vBox.onchange == 'function')
-    vBox.onchange();
-  else
-    DTB_Change(vBox);
+  PDP_BoxBlur(pId, pFlag, DTB_Change);
 }
 
 // Returns true when the page may post back: the date is valid.
@@ -489,7 +445,7 @@ function DTB_AssignToday(pId)
 {
   var vBox = PDP_GetById(pId);
   if (DTB_Editable(vBox))
-    DTB_SetValue(vBox, DTB_Today(vBox));
+    DTB_SetValue(vBox, PDP_Today(vBox));
 }
 
 function DTB_AssignSpecialDate(pId)
@@ -537,7 +493,7 @@ function DTB_OnPopup(pId, pPopupId)
   vCalendar.fTargetBoxId = vBox.id;
   var vDate = DTB_Parse(vBox, vBox.value);
   if (typeof CSC_Select == 'function')
-    CSC_Select(vCalendar, vDate ? vDate : null, false, vDate ? vDate : DTB_Today(vBox));
+    CSC_Select(vCalendar, vDate ? vDate : null, false, vDate ? vDate : PDP_Today(vBox));
   return true;
 }
 

@@ -205,13 +205,11 @@ function PDP_EventChar(pEvent)
 
 //---------------------------------------------------------------- dates
 
-// Formats a date with a .NET pattern: d dd M MM MMM MMMM yy yyyy ww (weekday name), and text in
-// quotes. With pAbbrevB the month and weekday names are the abbreviated ones.
-function PDP_FormatDate(pDate, pPattern, pAbbrevB)
+// Calls pWrite(letter, count) for each run of one letter in a .NET pattern, and pWrite('', text)
+// for literal text (quoted text included). Returns what the calls return, joined.
+function PDP_FormatPattern(pPattern, pWrite)
 {
-  var vMonths = pAbbrevB ? PDP_Names('PDP_AbbrevMonths') : PDP_Names('PDP_Months');
-  var vDays = pAbbrevB ? PDP_Names('PDP_AbbrevDaysOfWeek') : PDP_Names('PDP_DaysOfWeek');
-  var vResultText = '';
+  var vText = '';
   var vPattern = String(pPattern);
   var i = 0;
   while (i < vPattern.length)
@@ -225,23 +223,37 @@ function PDP_FormatDate(pDate, pPattern, pAbbrevB)
       var vClose = vPattern.indexOf(vChar, i + 1);
       if (vClose < 0)
         vClose = vPattern.length;
-      vResultText += vPattern.substring(i + 1, vClose);
+      vText += pWrite('', vPattern.substring(i + 1, vClose));
       i = vClose + 1;
       continue;
     }
-    if (vChar == 'd')
-      vResultText += vCount >= 3 ? vDays[pDate.getDay()] : PDP_Pad(pDate.getDate(), vCount);
-    else if (vChar == 'w')
-      vResultText += vDays[pDate.getDay()];
-    else if (vChar == 'M')
-      vResultText += vCount >= 3 ? vMonths[pDate.getMonth()] : PDP_Pad(pDate.getMonth() + 1, vCount);
-    else if (vChar == 'y')
-      vResultText += vCount <= 2 ? PDP_Pad(pDate.getFullYear() % 100, vCount) : PDP_Pad(pDate.getFullYear(), 4);
-    else
-      vResultText += vPattern.substr(i, vCount);
+    var vPart = pWrite(vChar, vCount);
+    vText += vPart == null ? vPattern.substr(i, vCount) : vPart;
     i += vCount;
   }
-  return vResultText;
+  return vText;
+}
+
+// Formats a date with a .NET pattern: d dd M MM MMM MMMM yy yyyy ww (weekday name), and text in
+// quotes. With pAbbrevB the month and weekday names are the abbreviated ones.
+function PDP_FormatDate(pDate, pPattern, pAbbrevB)
+{
+  var vMonths = pAbbrevB ? PDP_Names('PDP_AbbrevMonths') : PDP_Names('PDP_Months');
+  var vDays = pAbbrevB ? PDP_Names('PDP_AbbrevDaysOfWeek') : PDP_Names('PDP_DaysOfWeek');
+  return PDP_FormatPattern(pPattern, function (pLetter, pCount)
+  {
+    if (pLetter == '')
+      return pCount;
+    if (pLetter == 'd')
+      return pCount >= 3 ? vDays[pDate.getDay()] : PDP_Pad(pDate.getDate(), pCount);
+    if (pLetter == 'w')
+      return vDays[pDate.getDay()];
+    if (pLetter == 'M')
+      return pCount >= 3 ? vMonths[pDate.getMonth()] : PDP_Pad(pDate.getMonth() + 1, pCount);
+    if (pLetter == 'y')
+      return pCount <= 2 ? PDP_Pad(pDate.getFullYear() % 100, pCount) : PDP_Pad(pDate.getFullYear(), 4);
+    return null;
+  });
 }
 
 // The server's month or weekday names, or English ones when the page declares none.
@@ -262,6 +274,18 @@ function PDP_Pad(pNumber, pLength)
   while (vText.length < pLength)
     vText = '0' + vText;
   return vText;
+}
+
+// The server's today (the attributes Today_*), or the client's when there is none.
+function PDP_Today(pElement)
+{
+  var vToday = PDP_GetAttrDate(pElement, 'Today');
+  if (vToday == null)
+  {
+    vToday = new Date();
+    vToday = new Date(vToday.getFullYear(), vToday.getMonth(), vToday.getDate());
+  }
+  return vToday;
 }
 
 // A date from the attributes <pPrefix>_Year, _Month (0-11) and _Day, or null when they are unset.
@@ -517,4 +541,52 @@ function ButtonEffect(pElement, pCssClass, pImageClientId, pImageUrl)
     if (vImage != null)
       vImage.src = pImageUrl;
   }
+}
+
+//---------------------------------------------------------------- text boxes
+
+// The error look of a date or time box: ErrFC/ErrBC for an error (alerted when ErrAOC, refocused
+// when FOErr), OrigFC/OrigBC again when pMessage is null.
+function PDP_ShowError(pBox, pMessage)
+{
+  if (pMessage == null)
+  {
+    pBox.style.color = PDP_Attr(pBox, 'OrigFC');
+    pBox.style.backgroundColor = PDP_Attr(pBox, 'OrigBC');
+    return;
+  }
+  if (PDP_Attr(pBox, 'ErrFC') != '')
+    pBox.style.color = PDP_Attr(pBox, 'ErrFC');
+  if (PDP_Attr(pBox, 'ErrBC') != '')
+    pBox.style.backgroundColor = PDP_Attr(pBox, 'ErrBC');
+  if (PDP_Attr(pBox, 'ErrAOC') == 'true' && pMessage != '')
+    alert(pMessage);
+  if (PDP_Attr(pBox, 'FOErr') == 'true')
+    setTimeout(function () { try { pBox.focus(); pBox.select(); } catch (e) {} }, 0);
+}
+
+// A date or time box gets the focus: the status text, and the text to tell a change by.
+function PDP_BoxFocus(pId, pStatusText)
+{
+  var vBox = PDP_GetById(pId);
+  if (pStatusText)
+    window.status = pStatusText;
+  if (vBox != null)
+    PDP_SetAttr(vBox, 'LastText', vBox.value);
+}
+
+// A date or time box loses the focus: a value that a command changed (Dirty) is processed as a
+// change, with the box's own onchange (its postback included) or else pChange.
+function PDP_BoxBlur(pId, pClearStatusB, pChange)
+{
+  var vBox = PDP_GetById(pId);
+  if (pClearStatusB)
+    window.status = '';
+  if (vBox == null || PDP_Attr(vBox, 'Dirty') != 'true')
+    return;
+  PDP_SetAttr(vBox, 'Dirty', 'false');
+  if (typeof vBox.onchange == 'function')
+    vBox.onchange();
+  else
+    pChange(vBox);
 }

@@ -106,35 +106,22 @@ function TMTB_Format(pBox, pSeconds)
   var vDesignator = vHour < 12 ? PDP_Attr(pBox, 'AM') : PDP_Attr(pBox, 'PM');
   if (!vMilitaryB)
     vHour = vHour % 12 == 0 ? 12 : vHour % 12;
-  var vResultText = '';
-  var i = 0;
-  while (i < vPattern.length)
+  return PDP_FormatPattern(vPattern, function (pLetter, pCount)
   {
-    var vChar = vPattern.charAt(i);
-    var vCount = 1;
-    while (i + vCount < vPattern.length && vPattern.charAt(i + vCount) == vChar)
-      vCount++;
-    if (vChar == 'h' || vChar == 'H')
-      vResultText += PDP_Pad(vHour, Math.min(vCount, 2));
-    else if (vChar == 'm')
-      vResultText += PDP_Pad(vMinutes, Math.min(vCount, 2));
-    else if (vChar == 's')
-      vResultText += PDP_Pad(vSecs, Math.min(vCount, 2));
-    else if (vChar == 't')
-      vResultText += vCount == 1 ? vDesignator.charAt(0) : vDesignator;
-    else if (vChar == ':')
-      vResultText += vSep;
-    else if (vChar == '\'' || vChar == '"')
-    {
-      var vClose = vPattern.indexOf(vChar, i + 1);
-      vResultText += vPattern.substring(i + 1, vClose < 0 ? vPattern.length : vClose);
-      vCount = (vClose < 0 ? vPattern.length : vClose + 1) - i;
-    }
-    else
-      vResultText += vPattern.substr(i, vCount);
-    i += vCount;
-  }
-  return vResultText.replace(/\s+$/, '');
+    if (pLetter == '')
+      return pCount;
+    if (pLetter == 'h' || pLetter == 'H')
+      return PDP_Pad(vHour, Math.min(pCount, 2));
+    if (pLetter == 'm')
+      return PDP_Pad(vMinutes, Math.min(pCount, 2));
+    if (pLetter == 's')
+      return PDP_Pad(vSecs, Math.min(pCount, 2));
+    if (pLetter == 't')
+      return pCount == 1 ? vDesignator.charAt(0) : vDesignator;
+    if (pLetter == ':')
+      return vSep;
+    return null;
+  }).replace(/\s+$/, '');
 }
 
 // Rounds up to the next multiple of Round seconds, as ApplyRounding does.
@@ -167,7 +154,7 @@ function TMTB_Change(pBox)
   var vSeconds = TMTB_Parse(pBox, pBox.value);
   if (vSeconds === false)
   {
-    TMTB_ShowError(pBox, PDP_Attr(pBox, 'InvalidMsg'));
+    PDP_ShowError(pBox, PDP_Attr(pBox, 'InvalidMsg'));
     return false;
   }
   if (vSeconds != null)
@@ -177,28 +164,14 @@ function TMTB_Change(pBox)
   PDP_SetAttr(pBox, 'LastTime', vSeconds == null ? '0' : String(vSeconds));
   if (vSeconds != null && !TMTB_InRange(pBox, vSeconds))
   {
-    TMTB_ShowError(pBox, PDP_Attr(pBox, 'OutOfRangeMsg'));
+    PDP_ShowError(pBox, PDP_Attr(pBox, 'OutOfRangeMsg'));
     return false;
   }
-  TMTB_ShowError(pBox, null);
+  PDP_ShowError(pBox, null);
   var vFunction = PDP_Attr(pBox, 'OCFN');
   if (vFunction != '' && typeof window[vFunction] == 'function')
     window[vFunction](pBox.id);
   return true;
-}
-
-// The error look of the text boxes: DateTextBox.js has it when it is on the page.
-function TMTB_ShowError(pBox, pMessage)
-{
-  if (typeof DTB_ShowError == 'function')
-  {
-    DTB_ShowError(pBox, pMessage);
-    return;
-  }
-  pBox.style.color = pMessage == null ? PDP_Attr(pBox, 'OrigFC') : (PDP_Attr(pBox, 'ErrFC') || pBox.style.color);
-  pBox.style.backgroundColor = pMessage == null ? PDP_Attr(pBox, 'OrigBC') : (PDP_Attr(pBox, 'ErrBC') || pBox.style.backgroundColor);
-  if (pMessage && PDP_Attr(pBox, 'ErrAOC') == 'true')
-    alert(pMessage);
 }
 
 // Writes seconds that a command gave, runs the change processing and marks the box Dirty.
@@ -261,25 +234,12 @@ function TMTB_RunCommand(pBox, pDateId, pCommand)
 
 function TMTB_OnFocus(pId, pStatusText)
 {
-  var vBox = PDP_GetById(pId);
-  if (pStatusText)
-    window.status = pStatusText;
-  if (vBox != null)
-    PDP_SetAttr(vBox, 'LastText', vBox.value);
+  PDP_BoxFocus(pId, pStatusText);
 }
 
 function TMTB_OnBlur(pId, pClearStatus)
 {
-  var vBox = PDP_GetById(pId);
-  if (pClearStatus)
-    window.status = '';
-  if (vBox == null || PDP_Attr(vBox, 'Dirty') != 'true')
-    return;
-  PDP_SetAttr(vBox, 'Dirty', 'false');
-  if (typeof vBox.onchange == 'function')
-    vBox.onchange();
-  else
-    TMTB_Change(vBox);
+  PDP_BoxBlur(pId, pClearStatus, TMTB_Change);
 }
 
 // Returns true when the page may post back: the time is valid.
