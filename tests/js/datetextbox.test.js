@@ -1,5 +1,7 @@
 // DateTextBox.js: DateTextBox D1 (range end D2 with 2 minimum days, min 2020-01-01, max
-// 2030-12-31, today 2026-12-13) and D2 of dtb.html; MonthYearTextBox M1 of mytb.html.
+// 2030-12-31, today 2026-12-13) and D2 of dtb.html; MonthYearTextBox M1 of mytb.html; D3 and
+// calendar C9 of dtbcal.html; S1 and S2 sharing a calendar in shared.html; QuickDateMenu Q1 of
+// qdm.html (its rows end the postback call with ";", as QuickDateMenu now writes them).
 const test = require('node:test');
 const assert = require('node:assert');
 const { load } = require('./page');
@@ -119,5 +121,39 @@ test('the month/year picker writes the month and year to a MonthYearTextBox', ()
   page.click('M1_PU_PN_OK');
   assert.strictEqual(page.byId('M1').value, '08/2023');
   assert.ok(!page.visible('M1_PU_PN'));
+  assert.deepStrictEqual(page.errors, []);
+});
+
+test('a day picked in a separate calendar fills the box, and a date typed in the box selects it there', () => {
+  const page = dtbPage('dtbcal.html');
+  page.click('C9_15');   // December 2026 starts on a Tuesday: cell 15 is December 13
+  assert.strictEqual(page.byId('D3').value, '12/13/2026');
+  change(page, 'D3', '12/20/2026');
+  assert.deepStrictEqual(['Day', 'Month', 'Year'].map((n) => page.byId('C9_' + n).value), ['20', '11', '2026']);
+  assert.strictEqual(page.byId('C9_22').className, 'CSCSelectedDay');
+  assert.deepStrictEqual(page.errors, []);
+});
+
+test('boxes that share one calendar each get the day picked from their own opening', () => {
+  const page = dtbPage('shared.html');
+  page.byId('S1').value = '05/05/2025';
+  page.byId('S2').value = '03/25/2021';
+  page.click('S2_PU_TG');
+  assert.ok(page.visible('S1_PU_PN'));
+  assert.strictEqual(page.byId('S1_PU_PN_MonthYearLabel').textContent, 'March 2021');
+  page.click('S1_PU_PN_11');
+  assert.strictEqual(page.byId('S2').value, '03/10/2021');
+  assert.strictEqual(page.byId('S1').value, '05/05/2025');
+  assert.deepStrictEqual(page.errors, []);
+});
+
+test('a quick date menu row fills the box and its range end, then posts back', () => {
+  const page = dtbPage('qdm.html');
+  page.click('Q1_TG');
+  assert.ok(page.visible('Q1_PN'));
+  page.click(page.byId('Q1_PN_MenuTable').rows[0]);
+  assert.deepStrictEqual([page.byId('D6').value, page.byId('D7').value], ['12/01/2026', '12/31/2026']);
+  assert.deepStrictEqual(page.posts, ['Q1:OnSelection']);
+  assert.ok(!page.visible('Q1_PN'));
   assert.deepStrictEqual(page.errors, []);
 });
