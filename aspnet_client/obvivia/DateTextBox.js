@@ -338,35 +338,23 @@ function DTB_Editable(pBox)
 
 function DTB_OnKeyDown(pId, pPopupId, pEvent)
 {
-  var vBox = PDP_GetById(pId);
-  pEvent = pEvent || window.event;
-  var vCommand = PDP_MatchKeyDown(PDP_Attr(vBox, 'CmdKeys'), pEvent);
-  if (vCommand == 0 || vBox == null)
-    return true;
-  DTB_RunCommand(vBox, pPopupId, vCommand);
-  return PDP_CancelEvent(pEvent);
+  return PDP_BoxKey(pId, pEvent, false, function (pBox, pCommand) { DTB_RunCommand(pBox, pPopupId, pCommand); });
 }
 
 function DTB_OnKeyPress(pId, pPopupId, pEvent)
 {
-  var vBox = PDP_GetById(pId);
-  pEvent = pEvent || window.event;
-  if (vBox == null)
+  return PDP_BoxKey(pId, pEvent, true, function (pBox, pCommand) { DTB_RunCommand(pBox, pPopupId, pCommand); }, DTB_KeyAllowed);
+}
+
+// Digits and the separator may be typed; letters when month names are taken, and the characters
+// of ExtFilter when a client parser is installed.
+function DTB_KeyAllowed(pBox, pChar)
+{
+  if (/\d/.test(pChar) || pChar == DTB_Sep(pBox))
     return true;
-  var vCommand = PDP_MatchKeyPress(PDP_Attr(vBox, 'CmdKeys'), pEvent);
-  if (vCommand != 0)
-  {
-    DTB_RunCommand(vBox, pPopupId, vCommand);
-    return PDP_CancelEvent(pEvent);
-  }
-  var vChar = PDP_EventChar(pEvent);
-  if (vChar == '' || pEvent.ctrlKey || pEvent.altKey || /\d/.test(vChar) || vChar == DTB_Sep(vBox))
+  if (/[A-Za-z]/.test(pChar) && PDP_Attr(pBox, 'MonthNames', '0') != '0')
     return true;
-  if (/[A-Za-z]/.test(vChar) && PDP_Attr(vBox, 'MonthNames', '0') != '0')
-    return true;
-  if (DTB_Parser(vBox) != null && PDP_Attr(vBox, 'ExtFilter').indexOf(vChar) >= 0)
-    return true;
-  return PDP_CancelEvent(pEvent);
+  return DTB_Parser(pBox) != null && PDP_Attr(pBox, 'ExtFilter').indexOf(pChar) >= 0;
 }
 
 // Runs a command id of CmdKeys (BaseDateTextBox.CreateKeyboardCommands).

@@ -565,6 +565,27 @@ function PDP_ShowError(pBox, pMessage)
     setTimeout(function () { try { pBox.focus(); pBox.select(); } catch (e) {} }, 0);
 }
 
+// A key in a date or time box. A command key of CmdKeys runs pRun(box, command) and goes no
+// further; on keypress (pKeyPressB) a typed character that pAllowed(box, char) refuses is dropped.
+function PDP_BoxKey(pId, pEvent, pKeyPressB, pRun, pAllowed)
+{
+  var vBox = PDP_GetById(pId);
+  pEvent = pEvent || window.event;
+  if (vBox == null)
+    return true;
+  var vCmdKeys = PDP_Attr(vBox, 'CmdKeys');
+  var vCommand = pKeyPressB ? PDP_MatchKeyPress(vCmdKeys, pEvent) : PDP_MatchKeyDown(vCmdKeys, pEvent);
+  if (vCommand != 0)
+  {
+    pRun(vBox, vCommand);
+    return PDP_CancelEvent(pEvent);
+  }
+  var vChar = pKeyPressB ? PDP_EventChar(pEvent) : '';
+  if (vChar == '' || pEvent.ctrlKey || pEvent.altKey || pAllowed(vBox, vChar))
+    return true;
+  return PDP_CancelEvent(pEvent);
+}
+
 // A date or time box gets the focus: the status text, and the text to tell a change by.
 function PDP_BoxFocus(pId, pStatusText)
 {

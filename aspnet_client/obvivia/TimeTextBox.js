@@ -186,31 +186,14 @@ function TMTB_SetValue(pBox, pSeconds)
 
 function TMTB_OnKeyDown(pId, pDateId, pEvent)
 {
-  var vBox = PDP_GetById(pId);
-  pEvent = pEvent || window.event;
-  var vCommand = vBox == null ? 0 : PDP_MatchKeyDown(PDP_Attr(vBox, 'CmdKeys'), pEvent);
-  if (vCommand == 0)
-    return true;
-  TMTB_RunCommand(vBox, pDateId, vCommand);
-  return PDP_CancelEvent(pEvent);
+  return PDP_BoxKey(pId, pEvent, false, function (pBox, pCommand) { TMTB_RunCommand(pBox, pDateId, pCommand); });
 }
 
+// The characters of KeyFilters may be typed.
 function TMTB_OnKeyPress(pId, pDateId, pEvent)
 {
-  var vBox = PDP_GetById(pId);
-  pEvent = pEvent || window.event;
-  if (vBox == null)
-    return true;
-  var vCommand = PDP_MatchKeyPress(PDP_Attr(vBox, 'CmdKeys'), pEvent);
-  if (vCommand != 0)
-  {
-    TMTB_RunCommand(vBox, pDateId, vCommand);
-    return PDP_CancelEvent(pEvent);
-  }
-  var vChar = PDP_EventChar(pEvent);
-  if (vChar == '' || pEvent.ctrlKey || pEvent.altKey || PDP_Attr(vBox, 'KeyFilters').toUpperCase().indexOf(vChar.toUpperCase()) >= 0)
-    return true;
-  return PDP_CancelEvent(pEvent);
+  return PDP_BoxKey(pId, pEvent, true, function (pBox, pCommand) { TMTB_RunCommand(pBox, pDateId, pCommand); },
+    function (pBox, pChar) { return PDP_Attr(pBox, 'KeyFilters').toUpperCase().indexOf(pChar.toUpperCase()) >= 0; });
 }
 
 // Runs a command id of CmdKeys (BaseTimeTextBox.CreateKeyboardCommands).
