@@ -329,11 +329,6 @@ function DTB_CurrentOrToday(pBox)
   return vDate ? vDate : PDP_Today(pBox);
 }
 
-function DTB_Editable(pBox)
-{
-  return pBox != null && !pBox.disabled && !pBox.readOnly;
-}
-
 //---------------------------------------------------------------- events
 
 function DTB_OnKeyDown(pId, pPopupId, pEvent)
@@ -363,7 +358,7 @@ function DTB_RunCommand(pBox, pPopupId, pCommand)
   var vId = pBox.id;
   if (pCommand == 20 || pCommand == 22)
   {
-    if (DTB_Editable(pBox) || (pBox.readOnly && !pBox.disabled && PDP_Attr(pBox, 'ROPU') == 'true'))
+    if (PDP_Editable(pBox) || (pBox.readOnly && !pBox.disabled && PDP_Attr(pBox, 'ROPU') == 'true'))
       DTB_ClickToggle(pPopupId);
     return;
   }
@@ -372,7 +367,7 @@ function DTB_RunCommand(pBox, pPopupId, pCommand)
     PDP_OpenContextMenu(vId);
     return;
   }
-  if (!DTB_Editable(pBox))
+  if (!PDP_Editable(pBox))
     return;
   switch (pCommand)
   {
@@ -432,7 +427,7 @@ function DTB_Init(pId, pParserFunctionName)
 function DTB_AssignToday(pId)
 {
   var vBox = PDP_GetById(pId);
-  if (DTB_Editable(vBox))
+  if (PDP_Editable(vBox))
     DTB_SetValue(vBox, PDP_Today(vBox));
 }
 
@@ -440,14 +435,14 @@ function DTB_AssignSpecialDate(pId)
 {
   var vBox = PDP_GetById(pId);
   var vSpecial = PDP_GetAttrDate(vBox, 'Special');
-  if (DTB_Editable(vBox) && vSpecial != null)
+  if (PDP_Editable(vBox) && vSpecial != null)
     DTB_SetValue(vBox, vSpecial);
 }
 
 function DTB_IncDate(pId, pForward)
 {
   var vBox = PDP_GetById(pId);
-  if (DTB_Editable(vBox))
+  if (PDP_Editable(vBox))
     DTB_SetValue(vBox, DTB_Clamp(vBox, DTB_AddDays(DTB_CurrentOrToday(vBox), pForward ? 1 : -1)));
 }
 
@@ -455,7 +450,7 @@ function DTB_IncDate(pId, pForward)
 function DTB_AddMonth(pId, pMonths)
 {
   var vBox = PDP_GetById(pId);
-  if (!DTB_Editable(vBox))
+  if (!PDP_Editable(vBox))
     return;
   var vDate = DTB_CurrentOrToday(vBox);
   var vMonth = vDate.getMonth() + pMonths;
@@ -504,7 +499,7 @@ function DTB_TransferCalendarToTextBox(pDtbId, pCalId)
 function DTB_SetDateYMD(pId, pYear, pMonth, pDay, pFlag)
 {
   var vBox = PDP_GetById(pId);
-  if (DTB_Editable(vBox))
+  if (PDP_Editable(vBox))
     DTB_SetValue(vBox, new Date(pYear, pMonth - 1, pDay));
 }
 

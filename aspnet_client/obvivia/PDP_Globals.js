@@ -565,6 +565,12 @@ function PDP_ShowError(pBox, pMessage)
     setTimeout(function () { try { pBox.focus(); pBox.select(); } catch (e) {} }, 0);
 }
 
+// Whether a box takes commands: it is neither disabled nor read-only.
+function PDP_Editable(pBox)
+{
+  return pBox != null && !pBox.disabled && !pBox.readOnly;
+}
+
 // A key in a date or time box. A command key of CmdKeys runs pRun(box, command) and goes no
 // further; on keypress (pKeyPressB) a typed character that pAllowed(box, char) refuses is dropped.
 function PDP_BoxKey(pId, pEvent, pKeyPressB, pRun, pAllowed)

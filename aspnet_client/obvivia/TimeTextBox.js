@@ -140,11 +140,6 @@ function TMTB_InRange(pBox, pSeconds)
   return pSeconds >= (parseInt(PDP_Attr(pBox, 'Min', '0'), 10) || 0) && (vMax == '' || pSeconds <= parseInt(vMax, 10));
 }
 
-function TMTB_Editable(pBox)
-{
-  return pBox != null && !pBox.disabled && !pBox.readOnly;
-}
-
 //---------------------------------------------------------------- change processing
 
 // Cleans up and rounds the text, checks the range and shows the error look. Returns whether
@@ -253,7 +248,7 @@ function TMTB_Init(pId)
 function TMTB_AssignNow(pId, pDateId)
 {
   var vBox = PDP_GetById(pId);
-  if (!TMTB_Editable(vBox))
+  if (!PDP_Editable(vBox))
     return;
   var vNow = new Date();
   var vSeconds = TMTB_Round(vBox, vNow.getHours() * 3600 + vNow.getMinutes() * 60 + vNow.getSeconds()) % 86400;
@@ -276,7 +271,7 @@ function TMTB_Clamp(pBox, pSeconds)
 function TMTB_AddSeconds(pId, pDateId, pSeconds)
 {
   var vBox = PDP_GetById(pId);
-  if (!TMTB_Editable(vBox))
+  if (!PDP_Editable(vBox))
     return;
   var vCurrent = TMTB_Parse(vBox, vBox.value);
   var vSeconds = (vCurrent ? vCurrent : 0) + pSeconds;
