@@ -311,15 +311,13 @@ function DTB_SetValue(pBox, pDate)
   PDP_SetAttr(pBox, 'Dirty', 'true');
 }
 
-// Writes a date and raises the box's change handling, its postback included.
+// Writes a date and raises the box's change handling, its postback included, as leaving the box
+// after a command does.
 function DTB_SetAndSubmit(pBox, pDate)
 {
   pBox.value = DTB_Format(pBox, pDate);
-  PDP_SetAttr(pBox, 'Dirty', 'false');
-  if (typeof pBox.onchange == 'function')
-    pBox.onchange();
-  else
-    DTB_Change(pBox);
+  PDP_SetAttr(pBox, 'Dirty', 'true');
+  PDP_BoxBlur(pBox.id, false, DTB_Change);
 }
 
 // The box's date, or today when it is empty or invalid.
