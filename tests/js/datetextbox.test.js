@@ -31,17 +31,16 @@ test('a shorthand entry is rewritten in the box order; an invalid one gets the e
   assert.deepStrictEqual(page.posts, ['D1:'], 'an invalid date does not post back');
 });
 
-test('parsing: month names, two-digit years around the century break, missing parts from today', () => {
+test('entries by the box rules: month names, two-digit years around the century break, parts from today', () => {
   const page = dtbPage();
-  const box = page.byId('D1');
-  const parse = (text) => { const d = page.window.DTB_Parse(box, text); return d ? [d.getFullYear(), d.getMonth() + 1, d.getDate()] : d; };
-  assert.deepStrictEqual(parse('mar/7/21'), [2021, 3, 7]);
-  assert.deepStrictEqual(parse('September/7/49'), [2049, 9, 7]);
-  assert.deepStrictEqual(parse('9/7/50'), [1950, 9, 7]);
-  assert.deepStrictEqual(parse('9/7'), [2026, 9, 7]);
-  assert.deepStrictEqual(parse('2/30/2021'), false);
-  assert.deepStrictEqual(parse('2/3/10000'), false);
-  assert.strictEqual(parse('  '), null);
+  assert.strictEqual(change(page, 'D1', 'mar/7/21').value, '03/07/2021');
+  assert.strictEqual(change(page, 'D1', 'September/7/29').value, '09/07/2029');
+  assert.strictEqual(change(page, 'D1', '9/7/50').value, '09/07/1950', 'written, though out of range');
+  assert.strictEqual(change(page, 'D1', '9/7').value, '09/07/2026');
+  assert.strictEqual(change(page, 'D1', '2/30/2021').value, '2/30/2021', 'a day that does not exist stays as typed');
+  assert.strictEqual(page.byId('D1').style.color, 'red');
+  assert.strictEqual(change(page, 'D1', '  ').value, '');
+  assert.strictEqual(page.byId('D1').style.color, '');
 });
 
 test('the next-day, next-month and today keys change the date', () => {

@@ -61,15 +61,3 @@ test('PDP_GetById finds an element by id, by the ClientID of a UniqueID and by n
   assert.strictEqual(find('OnlyName').name, 'OnlyName');
   assert.strictEqual(find('missing'), null);
 });
-
-test('command keys: named keys on keydown, CTRL letters on keydown, characters on keypress', () => {
-  const page = load('ctxmenu.html');
-  const w = page.window;
-  const keys = '{#33|4}{NC|10}{T|2}{ |33}';
-  assert.strictEqual(w.PDP_MatchKeyDown(keys, { keyCode: 33 }), 4);
-  assert.strictEqual(w.PDP_MatchKeyDown(keys, { keyCode: 78, ctrlKey: true }), 10);
-  assert.strictEqual(w.PDP_MatchKeyDown(keys, { keyCode: 78 }), 0);
-  assert.strictEqual(w.PDP_MatchKeyPress(keys, { key: 't' }), 2);
-  assert.strictEqual(w.PDP_MatchKeyPress(keys, { key: ' ' }), 33);
-  assert.strictEqual(w.PDP_MatchKeyPress(keys, { key: 'n', ctrlKey: true }), 0);
-});

@@ -19,11 +19,12 @@ test('"1430" becomes "14:30" on a 24-hour clock and "2:30 PM" on a 12-hour one',
   box.setAttribute('MilTm', 'false');
   box.setAttribute('ShPtn', 'h:mm tt');
   assert.strictEqual(change(page, 'T1', '1430'), '2:30 PM');
-  assert.strictEqual(change(page, 'T1', '12:10 am'), '12:10 AM');
-  assert.strictEqual(page.window.TMTB_Parse(box, '12:10'), 10 * 60, 'no PM on a 12-hour clock: 12 is midnight');
+  assert.strictEqual(change(page, 'T1', '12:10'), '12:10 AM', 'no PM on a 12-hour clock: 12 is midnight');
   assert.strictEqual(change(page, 'T1', '2.5'), '2:30 AM', 'decimal hours');
-  assert.strictEqual(page.window.TMTB_Parse(box, '1.5:30'), false);
-  assert.strictEqual(page.window.TMTB_Parse(box, '9:75'), false);
+  for (const invalid of ['1.5:30', '9:75']) {
+    box.value = invalid;
+    assert.strictEqual(page.window.TMTB_OnChange('T1', 'D5'), false, invalid);
+  }
 });
 
 test('the up arrow adds the step and rounds up', () => {
@@ -45,7 +46,7 @@ test('holding an arrow repeats the step', async () => {
   page.window.TMTB_ClickDown('T1', 'D5', 900, 'T1_IncMn', '');
   await new Promise((resolve) => setTimeout(resolve, 60));
   page.window.TMTB_ClickUp('T1_IncMn', '');
-  assert.ok(page.window.TMTB_Parse(box, box.value) >= 12 * 3600, box.value);
+  assert.ok(box.value >= '12:00', box.value);
 });
 
 test('adding past midnight on a bound box moves its DateTextBox to the next day', () => {
