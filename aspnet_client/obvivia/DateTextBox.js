@@ -334,8 +334,12 @@ function DTB_OnKeyDown(pId, pPopupId, pEvent)
   return PDP_BoxKey(pId, pEvent, false, function (pBox, pCommand) { DTB_RunCommand(pBox, pPopupId, pCommand); });
 }
 
+// The box's date separator is typed, though it is also a help key.
 function DTB_OnKeyPress(pId, pPopupId, pEvent)
 {
+  var vBox = PDP_GetById(pId);
+  if (vBox != null && PDP_EventChar(pEvent || window.event) == DTB_Sep(vBox))
+    return true;
   return PDP_BoxKey(pId, pEvent, true, function (pBox, pCommand) { DTB_RunCommand(pBox, pPopupId, pCommand); }, DTB_KeyAllowed);
 }
 

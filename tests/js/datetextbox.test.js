@@ -63,12 +63,20 @@ test('the next-day, next-month and today keys change the date', () => {
   assert.strictEqual(box.value, '07/04/2024');
 });
 
-test('typing: digits and the separator pass, letters only with month names or the parser filter', () => {
+test('typing: digits and the separator pass (the separator is not the help key), letters only with month names or the parser filter', () => {
   const page = dtbPage();
   assert.strictEqual(page.key('D2', '5'), true);
   assert.strictEqual(page.key('D2', 'x'), false, 'D2 takes no month names');
   assert.strictEqual(page.key('D1', 'x'), true, 'D1 takes month names');
   assert.strictEqual(page.key('D2', '*'), false);
+  const box = page.byId('D1');
+  for (const key of '3/7/21')
+    if (page.key('D1', key))
+      box.value += key;
+  assert.strictEqual(box.value, '3/7/21', 'the separator is typed, not run as the help key');
+  assert.strictEqual(page.visible('D1_CM'), false);
+  page.key('D1', '?');
+  assert.strictEqual(page.visible('D1_CM'), true);
 });
 
 test('a date past the maximum is refused with the out-of-range message', () => {
