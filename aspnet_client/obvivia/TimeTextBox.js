@@ -230,7 +230,8 @@ function TMTB_OnChange(pId, pDateId)
   return TMTB_Change(vBox);
 }
 
-// Shows the arrow buttons beside the box.
+// Shows the arrow buttons beside the box, in the place that the spacer holds for them; again
+// when the page has loaded, as the arrow images give the buttons their width.
 function TMTB_Init(pId)
 {
   var vBox = PDP_GetById(pId);
@@ -238,8 +239,12 @@ function TMTB_Init(pId)
   if (vBox == null || vButtons == null)
     return;
   var vAnchor = PDP_GetById(PDP_ToClientId(pId) + '_Spacer') || vBox;
+  if (vAnchor != vBox)
+    vAnchor.style.width = vButtons.offsetWidth + 'px';
   PDP_PlaceAt(vButtons, PDP_PageLeft(vAnchor) + (vAnchor == vBox ? vBox.offsetWidth || 0 : 0), PDP_PageTop(vBox));
   vButtons.style.visibility = 'visible';
+  if (document.readyState != 'complete')
+    PDP_AttachEvent(window, 'load', function () { TMTB_Init(pId); });
 }
 
 //---------------------------------------------------------------- commands

@@ -37,6 +37,16 @@ test('the up arrow adds the step and rounds up', () => {
   assert.strictEqual(page.window.gTMTB_Timer, null, 'releasing the button stops the repeat');
 });
 
+test('the spacer takes the width of the arrow buttons, so what follows them is not covered', () => {
+  // The buttons are 10px wide until their images load, 32px after.
+  const page = load('tod.html', '<script>Object.defineProperty(HTMLTableElement.prototype, "offsetWidth", { get: () => window.gImagesLoaded ? 32 : 10 });</script>');
+  assert.strictEqual(page.byId('T1_Spacer').style.width, '10px');
+  assert.strictEqual(page.visible('T1_Btns'), true);
+  page.window.gImagesLoaded = true;
+  page.window.dispatchEvent(new page.window.Event('load'));
+  assert.strictEqual(page.byId('T1_Spacer').style.width, '32px');
+});
+
 test('holding an arrow repeats the step', async () => {
   const page = load('tod.html');
   const box = page.byId('T1');
