@@ -451,7 +451,7 @@ namespace GarlaNia.CS_MenuControls
             // On Safari the deselect colors are also reset on click, so the row does not stay
             // highlighted the next time the menu opens.
             if (fTrueBrowser.xSafariB)
-              row.Attributes["onclick"] = "JavaScript: PDP_ClosePopup();" + item.xOnClickScript + deselectJS;
+              row.Attributes["onclick"] = "JavaScript: PDP_ClosePopup();" + item.xOnClickScript + ";" + deselectJS;
             else
               row.Attributes["onclick"] = "JavaScript: PDP_ClosePopup();" + item.xOnClickScript;
             row.Attributes["onmouseover"] = selectJS;

@@ -5,16 +5,16 @@ using Xunit;
 
 public class CS_MenuTests
 {
-  [Fact] // MENU-01, DES-01: command rows close the popup and run their script; hints and separators
+  [Fact] // MENU-01, DES-01: command rows close the popup and run their script (its ";" added); hints and separators
   public void DesignTimeViewShowsTheMenuRows()
   {
     var menu = new ContextMenu { ID = "CMX" };
-    menu.xItems.AddCommand(1, "Do it", "CTRL+D", "doIt();");
+    menu.xItems.AddCommand(1, "Do it", "CTRL+D", "doIt()");
     menu.xItems.AddSeparator();
     menu.xItems.AddHint(2, "Hint", "F1");
     var html = Rendering.AtDesignTime(menu, menu.RenderAtDesignTime);
     Assert.Contains("<div id=\"CMX\" class=\"PDPContextMenu\" IsPopup=\"true\"", html);
-    Assert.Contains("<tr onclick=\"JavaScript: PDP_ClosePopup();doIt();", html);
+    Assert.Contains("<tr onclick=\"JavaScript: PDP_ClosePopup();doIt();this.style.backgroundColor=", html);
     Assert.Contains(">Do it&nbsp;</td><td style=\"white-space:nowrap;\">Ctrl+D</td>", html);
     Assert.Contains("<hr size=1", html);
     Assert.Contains("<tr onclick=\"JavaScript: PDP_ClosePopup();\"", html);
