@@ -464,6 +464,7 @@ namespace GarlaNia.ObviVia {
       this.fInDesignModeB = true;
       try {
         CreateChildControls();
+        ChildControlsCreated = true;
         OnPreRender(EventArgs.Empty);
         FillInMonth(false);
         if (this.xEnableMonthYearPickerB) {

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Web.UI;
 using GarlaNia.ObviVia;
 using Xunit;
@@ -36,13 +37,18 @@ public class CS_CalendarTests
     Assert.Equal(new[] { 4, 2021, 3, 2021 }, new[] { view.xMonth, view.xYear, view.xPrevMonth, view.xPrevYear });
   }
 
-  [Fact] // CAL-01, DES-01 (slip 3.1 item 4): no xInitialMonthView falls back to today's month
+  [Fact] // CAL-01, DES-01 (slip 3.1 item 4): no xInitialMonthView falls back to today's month; one day grid
   public void InitialMonthViewModeWithoutAMonthShowsToday()
   {
     var cal = new CS_Calendar { ID = "C1", xInitialMonthViewMode = InitialMonthViewMode.InitialMonthView, xTodaysDate = new DateTime(2021, 3, 15) };
     var html = Rendering.AtDesignTime(cal, cal.RenderAtDesignTime);
     Assert.Contains("March", html);
     Assert.DoesNotContain("January", html);
+    Assert.Single(Regex.Matches(html, "id=\"C1_42\""));
+    // A repaint as the designer runs it: children created earlier, cleared, then rendered again.
+    html = Rendering.AtDesignTime(cal = new CS_Calendar { ID = "C1" }, () => { _ = cal.xSelectedDate; cal.Controls.Clear(); cal.RenderAtDesignTime(); });
+    Assert.Single(Regex.Matches(html, "id=\"C1_DayHeader\""));
+    Assert.Single(Regex.Matches(html, "id=\"C1_42\""));
   }
 
   [Fact] // CAL-04 (slip 3.1 item 5): a popup calendar has shown no month yet, and _PrevMonth starts from today's
