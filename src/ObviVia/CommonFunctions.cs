@@ -290,14 +290,14 @@ namespace GarlaNia.ObviVia
           if (vParts[1].Length > 0)
           {
             vMinutes = System.Convert.ToInt32(vParts[1]);
-            if (vMinutes < 0)
+            if (vMinutes < 0 || vMinutes > 59)
               throw new ArgumentException("Minutes must be 0 to 59");
           }
         if (vParts.Length > 2)
           if (vParts[2].Length > 0)
           {
             vSeconds = System.Convert.ToInt32(vParts[2]);
-            if (vSeconds < 0)
+            if (vSeconds < 0 || vSeconds > 59)
               throw new ArgumentException("Seconds must be 0 to 59");
           }
       }

@@ -16,4 +16,19 @@ public class DurationTextBoxTests
     Assert.Equal("1:30", box.Text);
     Assert.Equal(5400, box.xTotalSeconds);
   }
+
+  [Fact] // TIME-03, VAL-02: minutes and seconds of 60 and above are refused, not carried into the hour
+  public void PostedDurationKeepsMinutesAndSecondsBelowSixty()
+  {
+    foreach (var (posted, valid) in new[] { ("1%3A75", false), ("1%3A59%3A59", true) })
+    {
+      var box = new DurationTextBox { ID = "U1", xDateTimeFormatInfo = Cultures.US };
+      var validator = new TimeTextBoxValidator { ID = "V1", ControlToValidate = "U1" };
+      TestPage.Run(p => { p.Form1.Controls.Add(box); p.Form1.Controls.Add(validator); }, "__VIEWSTATE=&U1=" + posted);
+      validator.Validate();
+      Assert.Equal(valid, validator.IsValid);
+      Assert.Equal(valid, box.xIsValidTimeB);
+      Assert.Equal(valid ? new TimeSpan(1, 59, 59) : TimeSpan.MinValue, box.xTimeSpan);
+    }
+  }
 }
