@@ -540,7 +540,8 @@ function MYTB_PopupThePicker(pMytbId, pPopupId)
   DTB_ClickToggle(pPopupId);
 }
 
-// Writes the picker's month (1-12) and year to the box.
+// Writes the picker's month (1-12) and year to the box. The box stays as it is until the picker
+// holds both.
 function MYTB_TransferMonthYearToTextBox(pMytbId, pPickerId)
 {
   var vBox = PDP_GetById(pMytbId);
@@ -549,5 +550,7 @@ function MYTB_TransferMonthYearToTextBox(pMytbId, pPickerId)
     return;
   var vMonth = parseInt(PDP_GetById(vPickerId + '_Month').value, 10);
   var vYear = parseInt(PDP_GetById(vPickerId + '_Year').value, 10);
-  DTB_SetAndSubmit(vBox, vMonth && vYear ? new Date(vYear, vMonth - 1, 1) : null);
+  if (!vMonth || !vYear)
+    return;
+  DTB_SetAndSubmit(vBox, new Date(vYear, vMonth - 1, 1));
 }

@@ -1,5 +1,6 @@
 // DateTextBox.js: DateTextBox D1 (range end D2 with 2 minimum days, min 2020-01-01, max
-// 2030-12-31, today 2026-12-13) and D2 of dtb.html; MonthYearTextBox M1 of mytb.html; D3 and
+// 2030-12-31, today 2026-12-13) and D2 of dtb.html; MonthYearTextBox M1 of mytb.html; M2 with
+// MonthYearPicker P9 after it, notifying every change, in mytbp.html; D3 and
 // calendar C9 of dtbcal.html; S1 and S2 sharing a calendar in shared.html; QuickDateMenu Q1 of
 // qdm.html (its rows end the postback call with ";", as QuickDateMenu now writes them).
 const test = require('node:test');
@@ -128,6 +129,15 @@ test('the month/year picker writes the month and year to a MonthYearTextBox', ()
   page.click('M1_PU_PN_OK');
   assert.strictEqual(page.byId('M1').value, '08/2023');
   assert.ok(!page.visible('M1_PU_PN'));
+  assert.deepStrictEqual(page.errors, []);
+});
+
+test('a month and then a year picked in a separate month/year picker fill the box', () => {
+  const page = dtbPage('mytbp.html');
+  page.click('P9_MC_6');
+  assert.strictEqual(page.byId('M2').value, '');
+  page.click('P9_YC_3');
+  assert.strictEqual(page.byId('M2').value, '07/2024');
   assert.deepStrictEqual(page.errors, []);
 });
 
