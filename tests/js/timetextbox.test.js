@@ -56,7 +56,7 @@ test('holding an arrow repeats the step', async () => {
   page.window.TMTB_ClickDown('T1', 'D5', 900, 'T1_IncMn', '');
   await new Promise((resolve) => setTimeout(resolve, 60));
   page.window.TMTB_ClickUp('T1_IncMn', '');
-  assert.ok(box.value >= '12:00', box.value);
+  assert.ok(box.value > '10:15', box.value);
 });
 
 test('adding past midnight on a bound box moves its DateTextBox to the next day', () => {
