@@ -933,15 +933,15 @@ namespace GarlaNia.CS_MenuControls
         object item = this[pFromPos];
         RemoveAt(pFromPos);
         // Removing the source first shifts every later index down by one, so a forward target is
-        // decremented to land the item just after the entry that was at the original pToPos.
+        // decremented to land the item just before the entry that was at the original pToPos.
         // Example: in [A,B,C,D], moving 0 to 3 removes A, target becomes 2, and the result is
         // [B,C,A,D].
         if (pFromPos < pToPos)
           pToPos--;
-        // A target at or past the last index appends instead of inserting. Example: in [A,B,C,D],
-        // moving 0 to 4 removes A, target becomes 3, which is not below Count-1 (2), so A goes to
+        // A target past the last index appends instead of inserting. Example: in [A,B,C,D],
+        // moving 0 to 4 removes A, target becomes 3, which is not below Count (3), so A goes to
         // the end as [B,C,D,A].
-        if (pToPos < Count - 1)
+        if (pToPos < Count)
           Insert(pToPos, item);
         else
           Add(item);

@@ -23,11 +23,7 @@ namespace GarlaNia.CS_MenuControls
       set { fControlID = value.Trim();}
     }
 
-    /// <summary>
-    /// The declared default "" does not match the field's starting value of Left, so the designer
-    /// may not treat Left as the default.
-    /// </summary>
-    [DefaultValue( "")]
+    [DefaultValue( MouseButtonType.Left)]
     [Category( "Appearance")]
     [Description( "The mouse button that causes the popup menu to appear")]
     public MouseButtonType xMouseButtonType

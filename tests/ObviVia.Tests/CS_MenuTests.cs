@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GarlaNia.CS_MenuControls;
 using GarlaNia.ObviVia;
 using Xunit;
@@ -36,7 +37,7 @@ public class CS_MenuTests
     Assert.Equal("Mine", ((MenuCommandItem)menu.xItems[1]).xCommandLabel);
   }
 
-  [Fact] // MENU-03: the list in code
+  [Fact] // MENU-03: the list in code; an entry moves to just before the target position
   public void MenuListRulesInCode()
   {
     var list = new ContextMenu { ID = "CM" }.xItems;
@@ -49,6 +50,11 @@ public class CS_MenuTests
     Assert.Equal(new[] { "Go to March", "go('3');" }, new[] { item.xCommandLabel, item.xOnClickScript });
     list.UpdateMenuCommandTokens(5, "", "", "");
     Assert.Empty(list);
+    foreach (short id in new short[] { 1, 2, 3, 4 }) list.AddCommand(id, "C" + id, "", "");
+    list.MoveByID(1, 3);   // before the last entry
+    Assert.Equal(new short[] { 2, 3, 1, 4 }, list.Cast<MenuCommandItem>().Select(i => i.xCommandID));
+    list.MoveByID(4, 2);   // the last entry back by one
+    Assert.Equal(new short[] { 2, 3, 4, 1 }, list.Cast<MenuCommandItem>().Select(i => i.xCommandID));
     Assert.Equal("Ctrl+N", new MenuCommandItem(1, "New", "CTRL+N", "", false).GetCommandKeys(new TrueBrowser()));
   }
 }
