@@ -504,9 +504,8 @@ namespace GarlaNia.PopupBaseClasses
       fToggleImage.Visible = false;
       // make sure the image exists
       xToggleImageUrl = CommonFunctions.ValidateImageUrl(xToggleImageUrl, fTrueBrowser);
-      // When ValidateImageUrl returns "", the toggle falls back to Text, even if Image or Button
-      // was requested.
-      if (xToggleImageUrl == "") 
+      // When ValidateImageUrl returns "", an Image toggle falls back to Text.
+      if (xToggleImageUrl == "" && xToggleType == ToggleType.Image) 
       {
         xToggleType = ToggleType.Text;
       }

@@ -6,7 +6,7 @@ using Xunit;
 
 public class PopupBaseTests
 {
-  [Fact] // PB-01: the toggle of a popup control; an image toggle without an image falls back to its text
+  [Fact] // PB-01: the toggle of a popup control; an image toggle without an image falls back to its text, a button needs none
   public void ToggleIsTheImageOrItsText()
   {
     var popup = new PopupCalendar { ID = "PC", xToggleType = ToggleType.Image, xToggleImageUrl = "/Img/Cal.GIF", CssClass = "tg" };
@@ -14,6 +14,8 @@ public class PopupBaseTests
       Rendering.AtDesignTime(popup, popup.RenderAtDesignTime));
     var text = new PopupCalendar { ID = "PC", xToggleType = ToggleType.Image, xToggleImageUrl = "", xToggleText = "Pick" };
     Assert.Equal("<span id=\"PC\"><span id=\"PC_TG\">Pick</span></span>", Rendering.AtDesignTime(text, text.RenderAtDesignTime));
+    var button = new PopupCalendar { ID = "PC", xToggleType = ToggleType.Button, xToggleImageUrl = "", xToggleText = "Pick" };
+    Assert.Contains("<input name=\"PC_TG\" id=\"PC_TG\" type=\"button\" value=\"Pick\"", Rendering.AtDesignTime(button, button.RenderAtDesignTime));
   }
 
   [Fact] // PB-02: a plain panel has no licence check: the whole page renders
