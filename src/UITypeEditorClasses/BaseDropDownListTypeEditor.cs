@@ -66,7 +66,9 @@ namespace GarlaNia.UITypeEditorClasses
 					// DropDownControl blocks until the drop down closes, so SelectedItem
 					// afterwards holds the user's choice.
 					fEdSvc.DropDownControl(lb);
-					return lb.SelectedItem;
+					pValue = lb.SelectedItem;
+					lb.Dispose();
+					return pValue;
 				}
 				finally
 				{
