@@ -2247,10 +2247,10 @@ namespace GarlaNia.ObviVia
                 string lStyle = Attributes["style"];
                 if (lStyle != null)
                 {
-                    // Only the exact lower-case text "position: absolute", with a space, triggers
-                    // the wrapper span. The style then moves to the span so the children are
+                    // "position:absolute", in any case and with or without spaces, triggers the
+                    // wrapper span. The style then moves to the span so the children are
                     // positioned with the box.
-                    if (lStyle.ToLower().IndexOf("position: absolute") > -1)
+                    if (lStyle.ToLower().Replace(" ", "").IndexOf("position:absolute") > -1)
                     {
                         lWrapSpan = true;
                         writer.Write("<span style='" + lStyle + "'>");

@@ -2412,12 +2412,11 @@ namespace GarlaNia.ObviVia {
 		/// <param name="writer"></param>
 		protected override void Render(System.Web.UI.HtmlTextWriter writer) {
 			bool lDivB = false ;
-			// The match is literal and lower-cased, so "position:absolute" written without the
-			// space is not detected.
+			// "position:absolute" is matched in any case and with or without spaces.
 			if (this.xAutoAbsPositionModeB && this.xTrueBrowser.xDIVSupportsAbsolutePositioningB) {
 				// search for the element that has the style to find the div name.
 				string lStyle = this.Attributes["style"] ;
-				if (lStyle != null && lStyle.ToLower().IndexOf(@"position: absolute") > -1) {
+				if (lStyle != null && lStyle.ToLower().Replace(" ", "").IndexOf(@"position:absolute") > -1) {
 					// must enclose the element into an absolute container.
 					lDivB= true ;
 					writer.Write("<span style='" + lStyle + "'>") ;

@@ -74,12 +74,17 @@ public class DateTextBoxTests
     Assert.True(validator.IsValid);
   }
 
-  [Fact] // DTB-06, POP-02, DES-01: the design-time view of the box with its popup toggle
+  [Fact] // DTB-06, POP-02, DES-01: the design-time view of the box with its popup toggle, positioned together
   public void DesignTimeViewShowsTheBoxAndItsCalendarToggle()
   {
     var box = new DateTextBox { ID = "D1", xDateTimeFormatInfo = Cultures.US, Text = "3/7/2021" };
     var html = Rendering.AtDesignTime(box, box.RenderAtDesignTime);
     Assert.Contains("<input type=\"text\" value=\"3/7/2021\" size=\"10\" maxlength=\"10\" name=\"D1\" id=\"D1\" />", html);
     Assert.Contains("<span id=\"D1_PU\"><img id=\"D1_PU_TG\" class=\"DTBToggleCalendar\" src=\"/aspnet_client/obvivia/appearance/calendar.jpg\"", html);
+    // An absolutely positioned box takes its popup toggle along in a positioned span.
+    box = new DateTextBox { ID = "D1", xDateTimeFormatInfo = Cultures.US };
+    box.Attributes["style"] = "position:absolute;top:10px";
+    html = Rendering.AtDesignTime(box, box.RenderAtDesignTime);
+    Assert.Contains("<span style='position:absolute;top:10px'><input type=\"text\"", html);
   }
 }
