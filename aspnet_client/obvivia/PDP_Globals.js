@@ -129,8 +129,9 @@ function PDP_IsInside(pElement, pContainer)
 
 //---------------------------------------------------------------- command keys
 
-// Parses a CmdKeys string such as "{T|10}{#38|2}{NC|10}" into entries
-// {fChar, fKeyCode, fCtrlB, fId}: fChar for a typed character, fKeyCode for a named key.
+// Parses a CmdKeys string such as "{T|10}{#38|2}{NC|10}{#116S|5}" into entries
+// {fChar, fKeyCode, fCtrlB, fShiftB, fId}: fChar for a typed character, fKeyCode for a named key;
+// a trailing C is CTRL and a trailing S (after any C) is SHIFT.
 function PDP_ParseCmdKeys(pCmdKeys)
 {
   var vEntries = new Array();
@@ -143,7 +144,12 @@ function PDP_ParseCmdKeys(pCmdKeys)
     if (vBar < 0 || vEnd < 0)
       break;
     var vKey = vText.substring(vPos + 1, vBar);
-    var vEntry = {fChar: '', fKeyCode: 0, fCtrlB: false, fId: parseInt(vText.substring(vBar + 1, vEnd), 10)};
+    var vEntry = {fChar: '', fKeyCode: 0, fCtrlB: false, fShiftB: false, fId: parseInt(vText.substring(vBar + 1, vEnd), 10)};
+    if (vKey.length > 1 && vKey.charAt(vKey.length - 1) == 'S')
+    {
+      vEntry.fShiftB = true;
+      vKey = vKey.substring(0, vKey.length - 1);
+    }
     if (vKey.length > 1 && vKey.charAt(vKey.length - 1) == 'C')
     {
       vEntry.fCtrlB = true;
@@ -160,6 +166,7 @@ function PDP_ParseCmdKeys(pCmdKeys)
 }
 
 // The command id of a keydown event: named keys, and characters typed with CTRL. 0 for none.
+// An entry with SHIFT matches only while SHIFT is held.
 function PDP_MatchKeyDown(pCmdKeys, pEvent)
 {
   var vEntries = PDP_ParseCmdKeys(pCmdKeys);
@@ -167,7 +174,7 @@ function PDP_MatchKeyDown(pCmdKeys, pEvent)
   for (var i = 0; i < vEntries.length; i++)
   {
     var vEntry = vEntries[i];
-    if (vEntry.fCtrlB != vCtrlB)
+    if (vEntry.fCtrlB != vCtrlB || (vEntry.fShiftB && !pEvent.shiftKey))
       continue;
     if (vEntry.fKeyCode != 0 && vEntry.fKeyCode == pEvent.keyCode)
       return vEntry.fId;
@@ -186,7 +193,7 @@ function PDP_MatchKeyPress(pCmdKeys, pEvent)
   var vEntries = PDP_ParseCmdKeys(pCmdKeys);
   for (var i = 0; i < vEntries.length; i++)
   {
-    if (!vEntries[i].fCtrlB && vEntries[i].fChar != '' && vEntries[i].fChar == vChar)
+    if (!vEntries[i].fCtrlB && (!vEntries[i].fShiftB || pEvent.shiftKey) && vEntries[i].fChar != '' && vEntries[i].fChar == vChar)
       return vEntries[i].fId;
   }
   return 0;

@@ -761,7 +761,7 @@ namespace GarlaNia.ObviVia
 
     /// <summary>
     /// Parses a key string as passed from the property set.
-    /// The pKeyString can contain the extra option modifier "CTRL+".
+    /// The pKeyString can contain the extra option modifiers "CTRL+" and "SHIFT+".
     /// It assumes the names "SPACE" etc. are in key and returns it as "SPACE".
     /// </summary>
     /// <param name="pKeyString"></param>
@@ -782,6 +782,9 @@ namespace GarlaNia.ObviVia
         {
           case "CTRL":
             pIsCtrlB = true;
+            break;
+          case "SHIFT":
+            pIsShiftB = true;
             break;
           default:
             if (vKeyString == "")

@@ -62,6 +62,7 @@ public class CommonFunctionsTests
     Assert.Equal("{#40|1}{,|1}{-|1}{<|1}", Keys("DOWN , - <", 1, ie));
     Assert.Equal("{,|1}{-|1}{<|1}", Keys("DOWN , - <", 1, chromium));
     Assert.Equal("{NC|10}{ |33}{#116C|5}", Keys("CTRL+N", 10, ie) + Keys("SPACE", 33, ie) + Keys("CTRL+F5", 5, ie));
+    Assert.Equal("{#116S|5}{NCS|10}", Keys("SHIFT+F5", 5, ie) + Keys("CTRL+SHIFT+N", 10, ie));
   }
 
   [Fact] // CF-05: attributes (Safari drops underscores), variables, and the blocks in their order

@@ -44,7 +44,7 @@ test('entries by the box rules: month names, two-digit years around the century 
   assert.strictEqual(page.byId('D1').style.color, '');
 });
 
-test('the next-day, next-month and today keys change the date', () => {
+test('the next-day, next-month and today keys change the date, with CTRL and SHIFT where the key names them', () => {
   const page = dtbPage();
   const box = page.byId('D1');
   // The command keys as the server writes them for a browser with named keys (IE).
@@ -62,6 +62,16 @@ test('the next-day, next-month and today keys change the date', () => {
   assert.strictEqual(box.getAttribute('Dirty'), 'true');
   page.key('D1', 's');
   assert.strictEqual(box.value, '07/04/2024');
+  // SHIFT+PAGEUP and CTRL+SHIFT+PAGEDOWN as the server writes them: each only with its modifiers.
+  box.setAttribute('CmdKeys', '{#33S|4}{#34CS|3}');
+  box.value = '01/31/2021';
+  page.key('D1', 'PageUp', { keyCode: 33 });
+  page.key('D1', 'PageDown', { keyCode: 34, shiftKey: true });
+  assert.strictEqual(box.value, '01/31/2021');
+  page.key('D1', 'PageUp', { keyCode: 33, shiftKey: true });
+  assert.strictEqual(box.value, '02/28/2021');
+  page.key('D1', 'PageDown', { keyCode: 34, shiftKey: true, ctrlKey: true });
+  assert.strictEqual(box.value, '01/28/2021');
 });
 
 test('typing: digits and the separator pass (the separator is not the help key), letters only with month names or the parser filter', () => {
