@@ -611,6 +611,7 @@ namespace GarlaNia.ObviVia
             // almost everyone has it.
             fIEB = true;
             fVersion = new Version(6,0);
+            fReliableScriptingB = true;
             fSupportsFocusOnTableB = true;
             fSupportsInnerHTMLB = true;
             fSupportsMultilineTooltipB = true;

@@ -33,9 +33,10 @@ public class TrueBrowserTests
     Assert.False(browser.xSupportsJavaScript1_2B);
     Assert.True(browser.xSupportsPopupCalendarB);
     browser.xSupportsFocusOnTableB = true;
-    Assert.False(browser.xSupportsPopupsB, "the default's features are recomputed without reliable scripting");
+    Assert.True(browser.xSupportsPopupCalendarB, "the default scripts reliably, so its features survive a recompute");
+    browser.xReliableScriptingB = false;
+    Assert.False(browser.xSupportsPopupsB);
     browser.xReliableScriptingB = true;
-    Assert.True(browser.xSupportsPopupCalendarB);
     browser.xSupportsInnerHTMLB = false;
     Assert.False(browser.xSupportsCalendarB);
     Assert.False(browser.xSupportsPopupCalendarB);
