@@ -667,6 +667,10 @@ namespace GarlaNia.ObviVia
 					    end = true;
 				    }
 			    }
+                // Empty parts and parts past the fourth, which Version(string) refuses, are
+                // dropped: "7." gives "7" and "1.2.3.4.5" gives "1.2.3.4".
+                string[] versionparts = versionstr.Split(new char[] {'.'}, StringSplitOptions.RemoveEmptyEntries);
+                versionstr = string.Join(".", versionparts, 0, Math.Min(versionparts.Length, 4));
                 if (versionstr != "")
                 {
                     // Version(string) needs at least a major and a minor part, so "safari/85"
