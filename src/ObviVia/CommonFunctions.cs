@@ -271,13 +271,21 @@ namespace GarlaNia.ObviVia
       string vTime = pTime.Trim();
       if (vTime.Length == 0)
         return System.TimeSpan.MinValue;
-      int vHours = 0, vMinutes = 0, vSeconds = 0;
+      int vDays = 0, vHours = 0, vMinutes = 0, vSeconds = 0;
 
-      if (vTime.IndexOf(".") > -1)
+      // A decimal point is decimal hours only where there is no time separator; 10:22:01.3433
+      // has fractional seconds.
+      if (vTime.IndexOf(".") > -1 && vTime.IndexOf(pDTFI.TimeSeparator[0]) == -1)
         ConvertDecimalToHMS(System.Convert.ToDecimal(vTime), out vHours, out vMinutes, out vSeconds);
       else
       {
         string[] vParts = vTime.Split(pDTFI.TimeSeparator[0]);
+        // Four parts lead with days: 4:22:01:33.
+        if (vParts.Length > 3)
+        {
+          vDays = System.Convert.ToInt32(vParts[0]);
+          vParts = new string[] { vParts[1], vParts[2], vParts[3] };
+        }
 
         if (vParts.Length > 0)
           if (vParts[0].Length > 0)
@@ -296,13 +304,13 @@ namespace GarlaNia.ObviVia
         if (vParts.Length > 2)
           if (vParts[2].Length > 0)
           {
-            vSeconds = System.Convert.ToInt32(vParts[2]);
+            vSeconds = System.Convert.ToInt32(Decimal.Truncate(System.Convert.ToDecimal(vParts[2], CultureInfo.InvariantCulture)));
             if (vSeconds < 0 || vSeconds > 59)
               throw new ArgumentException("Seconds must be 0 to 59");
           }
       }
 
-      int vDays = System.Convert.ToInt32(vHours / 24);
+      vDays += System.Convert.ToInt32(vHours / 24);
       vHours = vHours % 24;
 
       return new System.TimeSpan(vDays, vHours, vMinutes, vSeconds);

@@ -4,7 +4,7 @@ using Xunit;
 
 public class DurationTextBoxTests
 {
-  [Fact] // TIME-03: hours past a day, decimal hours
+  [Fact] // TIME-03: hours past a day, decimal hours, a leading days field, fractional seconds
   public void DurationsKeepTheirHours()
   {
     var box = new DurationTextBox { ID = "U1", xDateTimeFormatInfo = Cultures.US, Text = "2745" };
@@ -15,6 +15,10 @@ public class DurationTextBoxTests
     box.CleanupTimeValue();
     Assert.Equal("1:30", box.Text);
     Assert.Equal(5400, box.xTotalSeconds);
+    box.Text = "1:03:45:10";
+    Assert.Equal(new TimeSpan(1, 3, 45, 10), box.xTimeSpan);
+    box.Text = "27:45:10.75";
+    Assert.Equal(new TimeSpan(1, 3, 45, 10), box.xTimeSpan);
   }
 
   [Fact] // TIME-03, VAL-02: minutes and seconds of 60 and above are refused, not carried into the hour
