@@ -1297,11 +1297,11 @@ namespace GarlaNia.ObviVia
             {
                 if (this.xAllowMonthNames != AllowMonthNames.Show)
                 {
-                    return pDateTime.ToString(fConversionFormatInfo.ShortDatePattern);
+                    return pDateTime.ToString(fConversionFormatInfo.ShortDatePattern, fConversionFormatInfo);
                 }
                 else
                 {
-                    string lReply = pDateTime.ToString(fAbbrevMonthFormatInfo.ShortDatePattern);
+                    string lReply = pDateTime.ToString(fAbbrevMonthFormatInfo.ShortDatePattern, fAbbrevMonthFormatInfo);
                     return lReply.ToUpper();
                 }
             }

@@ -122,9 +122,9 @@ namespace GarlaNia.ObviVia
       // NonZero uses the long pattern only when seconds are present; 10:30:00 shows the short form
       // and 10:30:15 shows seconds.
       if (xShowSeconds == ShowSeconds.Yes || (xShowSeconds == ShowSeconds.NonZero && pDateTime.Second != 0))
-        return pDateTime.ToString(xDateTimeFormatInfo.LongTimePattern);
+        return pDateTime.ToString(xDateTimeFormatInfo.LongTimePattern, xDateTimeFormatInfo);
       else
-        return pDateTime.ToString(xDateTimeFormatInfo.ShortTimePattern);
+        return pDateTime.ToString(xDateTimeFormatInfo.ShortTimePattern, xDateTimeFormatInfo);
     }
 
     // String  -> DateTime

@@ -4,7 +4,7 @@ using Xunit;
 
 public class DateTextBoxTests
 {
-  [Fact] // DTB-01
+  [Fact] // DTB-01: the date in the box's own culture
   public void DateIsReadFromTheTextAndWrittenInThePattern()
   {
     var box = new DateTextBox { ID = "D1", xDateTimeFormatInfo = Cultures.US, Text = "3/7/2021" };
@@ -15,6 +15,11 @@ public class DateTextBoxTests
     box.Text = "82504";
     Assert.Equal(DateTime.MinValue, box.xDate);
     Assert.False(box.xIsValidDateB);
+    // The box's own culture writes the month name, whatever the thread's culture.
+    var french = new DateTextBox { ID = "D2", xDateTimeFormatInfo = new System.Globalization.CultureInfo("fr-FR").DateTimeFormat, xAllowMonthNames = AllowMonthNames.Show };
+    french.xDate = new DateTime(2021, 3, 7);
+    Assert.Equal("07/MARS/2021", french.Text);
+    Assert.Equal(new DateTime(2021, 3, 7), french.xDate);
   }
 
   [Fact] // DTB-02
