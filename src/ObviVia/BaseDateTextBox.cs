@@ -1544,7 +1544,7 @@ namespace GarlaNia.ObviVia
 
             string lTextToolTip = "";
             if (xToolTipInStatusB)
-                lTextToolTip = ToolTip.Replace("\r", " "); // linebreaks break the javascript
+                lTextToolTip = ToolTip.Replace("\r", " ").Replace("'", "\\'"); // linebreaks and apostrophes break the javascript
             Attributes["OnFocus"] = "javascript:DTB_OnFocus('" + ((fTrueBrowser.fUseClientIDB) ? ClientID : UniqueID) + "','" + lTextToolTip + "')";
             Attributes["OnBlur"] = "javascript:DTB_OnBlur('" + ((fTrueBrowser.fUseClientIDB) ? ClientID : UniqueID) + "'," + xToolTipInStatusB.ToString().ToLower() + ")";
             

@@ -1668,7 +1668,7 @@ namespace GarlaNia.ObviVia {
 			// Setup the onfocus to save the color for restoring after an error.
 			string lToolTip = "" ;
 			if (xToolTipInStatusB)
-				lToolTip = this.ToolTip.Replace("\r", " ") ; // may have been built dynamically 
+				lToolTip = this.ToolTip.Replace("\r", " ").Replace("'", "\\'") ; // may have been built dynamically 
 			this.Attributes["OnFocus"] = "javascript:TMTB_OnFocus('" + (fTrueBrowser.fUseClientIDB ? this.ClientID : this.UniqueID) + "','" + lToolTip + "');" ;
 			// The boolean is lower-cased so it becomes a JavaScript literal.
 			this.Attributes["OnBlur"] = "javascript:TMTB_OnBlur('" + (fTrueBrowser.fUseClientIDB ? this.ClientID : this.UniqueID) + "'," + xToolTipInStatusB.ToString().ToLower() + ");" ;

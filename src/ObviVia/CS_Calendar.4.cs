@@ -599,8 +599,7 @@ namespace GarlaNia.ObviVia {
         fFooterContainer.ForeColor=this.ForeColor;
       }
       // The control's width is passed to the inner tables. Browsers that ignore a style width on
-      // tables also get a Width HTML attribute. The third footer table is not included in this
-      // list.
+      // tables also get a Width HTML attribute.
       if (!Width.IsEmpty) { // pass it thru to the tables
         fWeekRowsTable.Width = Width;
         fDayHeaderTable.Width = Width;
@@ -609,6 +608,7 @@ namespace GarlaNia.ObviVia {
         fHeaderTable3.Width = Width;
         fFooterTable1.Width = Width;
         fFooterTable2.Width = Width;
+        fFooterTable3.Width = Width;
         fHeaderContainer.Width = Width;
         fFooterContainer.Width = Width;
         if (!fTrueBrowser.xTABLESupportsStyleWidthB) {
@@ -621,6 +621,7 @@ namespace GarlaNia.ObviVia {
           fHeaderTable3.Attributes["Width"] = wWidth;
           fFooterTable1.Attributes["Width"] = wWidth;
           fFooterTable2.Attributes["Width"] = wWidth;
+          fFooterTable3.Attributes["Width"] = wWidth;
           fHeaderContainer.Attributes["Width"] = wWidth;
           fFooterContainer.Attributes["Width"] = wWidth;
         }

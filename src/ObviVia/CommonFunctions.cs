@@ -394,7 +394,9 @@ namespace GarlaNia.ObviVia
     public static string ConvertUrlWithSiteRoot(string pUrl)
     {
 			bool vStartsWithSlash = pUrl.StartsWith("/");
-			pUrl = pUrl.ToLower();
+			// The product's own folder is named in lower case; any other URL keeps its case.
+			if (pUrl.ToLower().StartsWith("/aspnet_client"))
+				pUrl = pUrl.ToLower();
 
 			// First, check for the aspnet_client standard location. This improves
 			// the performance, by avoiding any file look ups
@@ -839,10 +841,11 @@ namespace GarlaNia.ObviVia
       try {
         string vAbsFilePath = HttpContext.Current.Server.MapPath(pImageUrl);
         string vBaseName = Path.GetFileNameWithoutExtension(vAbsFilePath);
-        vAbsFilePath = vAbsFilePath.Replace(vBaseName, vBaseName + "Pressed");
+        // Only the file name takes "Pressed", not a folder that contains the same name.
+        vAbsFilePath = Path.Combine(Path.GetDirectoryName(vAbsFilePath), vBaseName + "Pressed" + Path.GetExtension(vAbsFilePath));
 
         if (File.Exists(vAbsFilePath))
-          vPressedImageUrl = pImageUrl.Replace(vBaseName, vBaseName+"Pressed");
+          vPressedImageUrl = pImageUrl.Insert(pImageUrl.LastIndexOf(vBaseName) + vBaseName.Length, "Pressed");
       }
       catch (Exception) {}
       return vPressedImageUrl;

@@ -38,6 +38,8 @@ namespace GarlaNia.ObviVia
         if (pDestinationType == typeof(string))
         {
           if (pValue == null) return String.Empty;
+          // The two-argument ConvertTo passes no culture.
+          if (pCulture == null) pCulture = CultureInfo.CurrentCulture;
           TimeSpan tsDuration = (TimeSpan)pValue;
           // MinValue serializes to an empty string, so it round-trips back through ConvertFrom.
           if (tsDuration == TimeSpan.MinValue)

@@ -106,8 +106,8 @@ namespace GarlaNia.ObviVia
 
         // xOnPopup is rebuilt from the transfer script and then the initialization test, which
         // runs only when the transfer left vResult true. The message is placed inside single
-        // quotes in the generated script.
-        this.xOnPopup = GetTransferDataToCalendarFunction() + " if (vResult) {vResult = CSC_TestInitializing('" + lCalendar.ClientID + "','" + this.xTooEarlyMsg + "');};";
+        // quotes in the generated script, so its apostrophes are escaped.
+        this.xOnPopup = GetTransferDataToCalendarFunction() + " if (vResult) {vResult = CSC_TestInitializing('" + lCalendar.ClientID + "','" + this.xTooEarlyMsg.Replace("'", "\\'") + "');};";
   
         // Appends to any existing selection-changed script rather than replacing it.
         lCalendar.xOnSelectionChanged += GetTransferDataToOtherControlFunction();
@@ -248,9 +248,9 @@ namespace GarlaNia.ObviVia
     public Control xSharedCalendarDateTextBox {
       get { return fSharedCalendarDateTextBox; }
       set { 
-        // Only a DateTextBox is accepted, because GetSharedDTB casts the stored control back to
-        // one.
-        if (value is DateTextBox)
+        // Only a DateTextBox, or null to clear it, is accepted, because GetSharedDTB casts the
+        // stored control back to one.
+        if (value == null || value is DateTextBox)
           this.fSharedCalendarDateTextBox = value;
         else
           throw new ArgumentException("Cannot assign a control of type " + value.GetType().Name + ". It must be a DateTextBox.");
@@ -431,7 +431,7 @@ namespace GarlaNia.ObviVia
     public override string GetOnClickScript() {
       DateTextBox lDTB = GetSharedDTB();
       if (lDTB != null)
-        return "PDP_TogglePopup('" + this.ClientID + "_TG', '" + lDTB.xPopupCalendar.xCalendar.ClientID + "',\"" + GetTransferDataToCalendarFunction() + " if (vResult) {vResult = CSC_TestInitializing('" + lDTB.xPopupCalendar.xCalendar.ClientID + "','" + this.xTooEarlyMsg + "');};\");";
+        return "PDP_TogglePopup('" + this.ClientID + "_TG', '" + lDTB.xPopupCalendar.xCalendar.ClientID + "',\"" + GetTransferDataToCalendarFunction() + " if (vResult) {vResult = CSC_TestInitializing('" + lDTB.xPopupCalendar.xCalendar.ClientID + "','" + this.xTooEarlyMsg.Replace("'", "\\\\'") + "');};\");";
       else
         return base.GetOnClickScript ();
     }
@@ -618,14 +618,15 @@ namespace GarlaNia.UITypeEditorClasses {
             // The grid edits the value object itself, and that same object is returned.
             lForm.propertyGrid1.SelectedObject = pValue;
 
-            // The changing notice is raised before the dialog opens. The changed notice is raised
-            // only when the user confirms with OK.
+            // The changing notice is raised before the dialog opens. The grid edits the object in
+            // place, so the changed notice is raised however the dialog closes.
             pContext.OnComponentChanging();
             if (lForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
               pValue = lForm.propertyGrid1.SelectedObject;
-              pContext.OnComponentChanged();
             }
+            pContext.OnComponentChanged();
+            lForm.Dispose();
           }
         }
         finally

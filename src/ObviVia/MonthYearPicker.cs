@@ -813,8 +813,8 @@ namespace GarlaNia.ObviVia {
       
       if (!fTrueBrowser.xSupportsMonthYearPickerB && xMaxDate != DateTime.MinValue ) {
         // The grid shows fLastYearStart through fLastYearStart + 9, so this hides Next when the
-        // maximum year falls within or just past the visible block.
-        if (xMaxDate.Year <= (fLastYearStart + 10)) {
+        // maximum year falls within the visible block.
+        if (xMaxDate.Year < (fLastYearStart + 10)) {
           wCell.Controls[0].Visible = false;
         }
       }
@@ -1084,6 +1084,8 @@ namespace GarlaNia.ObviVia {
         xOutOfRangeCellsCSSClass ="";
         xSelectedMonthCellsCSSClass ="";
         xSelectedYearCellsCSSClass="";
+        xYearCellsCSSClass = "";
+        xYearTableCSSClass = "";
 				// Once the class names are cleared, the inline fallbacks take over, such as gray
 				// for out of range and gold for the selection. A white background keeps them
 				// readable.

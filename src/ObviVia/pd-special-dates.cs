@@ -861,6 +861,7 @@ namespace GarlaNia.ObviVia
          // Modal. It returns when the dialog closes, for example through CloseButton, whose
          // DialogResult is Cancel.
          vForm.ShowDialog ();
+         vForm.Dispose ();
       }
    }
 

@@ -10,7 +10,7 @@ public class PopupBaseTests
   public void ToggleIsTheImageOrItsText()
   {
     var popup = new PopupCalendar { ID = "PC", xToggleType = ToggleType.Image, xToggleImageUrl = "/Img/Cal.GIF", CssClass = "tg" };
-    Assert.Equal("<span id=\"PC\"><img id=\"PC_TG\" class=\"tg\" src=\"/img/cal.gif\" align=\"top\" /></span>",
+    Assert.Equal("<span id=\"PC\"><img id=\"PC_TG\" class=\"tg\" src=\"/Img/Cal.GIF\" align=\"top\" /></span>",
       Rendering.AtDesignTime(popup, popup.RenderAtDesignTime));
     var text = new PopupCalendar { ID = "PC", xToggleType = ToggleType.Image, xToggleImageUrl = "", xToggleText = "Pick" };
     Assert.Equal("<span id=\"PC\"><span id=\"PC_TG\">Pick</span></span>", Rendering.AtDesignTime(text, text.RenderAtDesignTime));
