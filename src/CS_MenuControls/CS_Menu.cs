@@ -299,7 +299,7 @@ namespace GarlaNia.CS_MenuControls
     }
     #endregion
 
-    #region Overridden Methods and Properties from PopupBaseControl
+    #region Overridden Methods and Properties from PopupBasePanel
 
     /// <summary>
     /// Setups up the control heirarchy
@@ -390,9 +390,9 @@ namespace GarlaNia.CS_MenuControls
       // Create the javascript to perform the color changes script
       // for the selected element:
       string selectJS = "JavaScript: ";
-      if ( (Color)xSelectedBackColor != Color.Empty )
+      if ( xSelectedBackColor != Color.Empty )
         selectJS += "this.style.backgroundColor='" + CommonFunctions.GetWebColor(xSelectedBackColor) + "';" ;
-      if ( (Color)xSelectedForeColor != Color.Empty )
+      if ( xSelectedForeColor != Color.Empty )
         selectJS += "this.style.color='" + CommonFunctions.GetWebColor(xSelectedForeColor) + "';" ;
       string deselectJS = "";
       deselectJS += "this.style.backgroundColor='" + CommonFunctions.GetWebColor(BackColor) + "';";
@@ -400,9 +400,9 @@ namespace GarlaNia.CS_MenuControls
       string hint_select_js = "JavaScript: ";
       // The hint hover colors are added only when the ordinary selected colors are set. An empty
       // selected color therefore also suppresses the hint hover color.
-      if ((Color)xSelectedBackColor != Color.Empty)
+      if (xSelectedBackColor != Color.Empty)
         hint_select_js += "this.style.backgroundColor='" + CommonFunctions.GetWebColor(xHintSelectedBackColor) + "';";
-      if ((Color)xSelectedForeColor != Color.Empty)
+      if (xSelectedForeColor != Color.Empty)
         hint_select_js += "this.style.color='" + CommonFunctions.GetWebColor(xHintSelectedForeColor) + "';";
       string hint_deselect_js = "JavaScript: ";
       hint_deselect_js += "this.style.backgroundColor='" + CommonFunctions.GetWebColor(xHintBackColor) + "';";
@@ -467,7 +467,7 @@ namespace GarlaNia.CS_MenuControls
             row.BackColor = xHintBackColor;
             row.ForeColor = xHintForeColor;
             // Add a border if the previous wasn't a hint
-            if (!hint_prev && (Color)xHintGroupBorderColor != Color.Empty)
+            if (!hint_prev && xHintGroupBorderColor != Color.Empty)
             {
               foreach (TableCell cell in row.Cells)
                 cell.Style["border-top"] = xHintGroupBorderWidth + " " + CommonFunctions.GetWebColor(xHintGroupBorderColor) + " " + xHintGroupBorderStyle.ToString().ToLower();
@@ -755,7 +755,7 @@ namespace GarlaNia.CS_MenuControls
 
 
 
-  #region MenuListCollectionEditor
+  #region MenuCommandList
   /// <summary>
   /// The list of menu commands and separators. Uses the collection editor in the VStudio.NET IDE,
   /// which allows for choosing the classes added to the collection.
@@ -849,7 +849,7 @@ namespace GarlaNia.CS_MenuControls
     {
       // A command ID of zero never matches, so zero works as "no ID". Items with ID zero cannot be
       // found, updated, moved or removed by ID, and SmartAdd always appends them.
-      if (pCommandID != (short)0)
+      if (pCommandID != 0)
       { 
         for (int i1 = 0; i1 < Count; i1++)
         {
@@ -863,7 +863,7 @@ namespace GarlaNia.CS_MenuControls
 
     public virtual MenuCommandItem FindByID(short pCommandID)
     {
-      if (pCommandID != (short)0)
+      if (pCommandID != 0)
       { 
         for (int i1 = 0; i1 < Count; i1++)
         {
@@ -991,6 +991,6 @@ namespace GarlaNia.CS_MenuControls
     }
   }
 
-  #endregion MenuListCollectionEditor
+  #endregion MenuCommandList
 
 }

@@ -20,10 +20,7 @@ namespace GarlaNia.CS_MenuControls
       // The xclicklist tag needs an exact match and is resolved by the base builder, since it is a
       // property tag rather than an item.
       if (pTagName.ToLower() == "xclicklist")
-      {
-        System.Type tClickList = base.GetChildControlType (pTagName, pAttribs);
-        return tClickList;
-      }
+        return base.GetChildControlType (pTagName, pAttribs);
       // This test comes after xclicklist, so that name never gets here; any other tag ending in
       // clickitem maps to ClickItem.
       if (pTagName.ToLower().EndsWith("clickitem"))
