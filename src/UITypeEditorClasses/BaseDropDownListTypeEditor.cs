@@ -24,7 +24,7 @@ namespace GarlaNia.UITypeEditorClasses
 		/// <summary>
 		/// Provides the Editor Style for UI TypeEditor, we select DropDown
 		/// </summary>
-		/// <param name="context"></param>
+		/// <param name="pContext"></param>
 		/// <returns></returns>
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext pContext)
 		{
@@ -44,9 +44,9 @@ namespace GarlaNia.UITypeEditorClasses
 		/// <summary>
 		/// Shows a drop down ListBox filled in by FillInList and returns the item selected in it.
 		/// </summary>
-		/// <param name="context"></param>
-		/// <param name="provider"></param>
-		/// <param name="value"></param>
+		/// <param name="pContext"></param>
+		/// <param name="pProvider"></param>
+		/// <param name="pValue"></param>
 		/// <returns></returns>
 		public override object EditValue(ITypeDescriptorContext pContext, IServiceProvider pProvider, object pValue)
 		{
