@@ -155,10 +155,10 @@ namespace GarlaNia.PopupBaseClasses
             if (!fInitiallyVisibleB)
                 Style["visibility"] = "hidden";
 
-            bool bIsPopupBool = !fInitiallyVisibleB;// jscript relies on IsPopup="false" for a resting DIV that is not a popup.
+            // jscript relies on IsPopup="false" for a resting DIV that is not a popup.
             // Always written as "true" or "false"; a panel that starts visible is marked
             // IsPopup="false".
-            Attributes["IsPopup"] = bIsPopupBool.ToString().ToLower();
+            Attributes["IsPopup"] = (!fInitiallyVisibleB).ToString().ToLower();
         } // OnPreRender
 
         /// <summary>
