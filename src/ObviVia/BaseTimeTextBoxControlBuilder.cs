@@ -16,8 +16,7 @@ namespace GarlaNia.ObviVia
       if (pTagName.ToLower() == "xcontextmenu")
         return typeof(GarlaNia.CS_MenuControls.NestedPredefinedContextMenu);
 
-      Type vbObj = base.GetChildControlType(pTagName, pAttribs);
-      return vbObj;
+      return base.GetChildControlType(pTagName, pAttribs);
     }
 
     public override bool AllowWhitespaceLiterals()

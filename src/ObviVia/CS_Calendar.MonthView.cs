@@ -648,8 +648,7 @@ namespace GarlaNia.ObviVia {
       if (pTagName.ToLower() == "xpopupmonthyearpicker")
         return (typeof (PopupMonthYearPickerForCS_Calendar));
   
-      Type control = base.GetChildControlType(pTagName, pAttribs);
-      return (control);
+      return base.GetChildControlType(pTagName, pAttribs);
     }
 
     // Required - we want just < > brackets around the text pretty much

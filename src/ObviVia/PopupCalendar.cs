@@ -148,10 +148,8 @@ namespace GarlaNia.ObviVia
       // no ID set here.
       if (this.xCalendar != null)
         return this.xCalendar;
-      else {
-        CS_Calendar lCal = new NestedCS_Calendar();
-        return lCal;
-      }
+      else
+        return new NestedCS_Calendar();
     }
     #endregion
   } // class
@@ -562,8 +560,7 @@ namespace GarlaNia.ObviVia
         return typeof(NestedCS_Calendar);
       }
 
-      Type lChild = base.GetChildControlType(pTagName, pAttribs);
-      return lChild;
+      return base.GetChildControlType(pTagName, pAttribs);
     }
 
     public override bool AllowWhitespaceLiterals()

@@ -557,8 +557,7 @@ namespace GarlaNia.ObviVia {
       {
         return typeof(NestedMonthYearPicker);
       }
-      System.Type oType = base.GetChildControlType(pTagName, pAttribs);
-      return oType;
+      return base.GetChildControlType(pTagName, pAttribs);
     }
 
     /// <summary>
