@@ -249,9 +249,9 @@ namespace GarlaNia.ObviVia
     {
       pHours = System.Convert.ToInt32(Decimal.Truncate(pDecimal));
       decimal vSeconds = (pDecimal - pHours) * 3600;
-      int vtotalinSeconds = System.Convert.ToInt32(Decimal.Truncate(vSeconds));
-      pMinutes = System.Convert.ToInt32(vtotalinSeconds / 60);
-      pSeconds = System.Convert.ToInt32(vtotalinSeconds % 60);
+      int vTotalSeconds = System.Convert.ToInt32(Decimal.Truncate(vSeconds));
+      pMinutes = vTotalSeconds / 60;
+      pSeconds = vTotalSeconds % 60;
     }
 
     // END CONTROLS THAT WORK WITH ONLY ONE TIME

@@ -475,14 +475,14 @@ namespace GarlaNia.ObviVia
 					try {
 						DateTime lDate;
 						if ( pSpecialAnnualDate.xMode == SpecialAnnualDate.Mode.Day )
-							lDate = new DateTime(lYear, (int)pSpecialAnnualDate.xMonth, (int)pSpecialAnnualDate.xDayOffset);
+							lDate = new DateTime(lYear, pSpecialAnnualDate.xMonth, pSpecialAnnualDate.xDayOffset);
 						else {
 							// WEEK, DAYOFWEEK, MONTH  
 							// first calc the week, then calculate the DayOfWeek to settle which date we have
 							// then search for the offset that the xDayOffset suggests.
 							if ( pSpecialAnnualDate.xWeekOffset > 0 ) {
 								// positions forwards from the first day
-								lDate = new DateTime(lYear, (int)pSpecialAnnualDate.xMonth, 1);
+								lDate = new DateTime(lYear, pSpecialAnnualDate.xMonth, 1);
 								// Moves forward to the first matching weekday of the month. For
 								// example, the 1st is a Thursday (4) and Monday (1) is wanted, so
 								// 7+1-4 = 4 days later gives the 5th.
@@ -495,7 +495,7 @@ namespace GarlaNia.ObviVia
 							}
 							else {
 								// positions backwards from the Last Day
-								lDate = new DateTime(lYear, (int)pSpecialAnnualDate.xMonth, lCalendar.GetDaysInMonth(lYear, (int)pSpecialAnnualDate.xMonth));
+								lDate = new DateTime(lYear, pSpecialAnnualDate.xMonth, lCalendar.GetDaysInMonth(lYear, pSpecialAnnualDate.xMonth));
 								// Moves back to the last matching weekday of the month. For
 								// example, the last day is a Tuesday (2) and Friday (5) is wanted,
 								// so -7+5-2 = -4 days.
