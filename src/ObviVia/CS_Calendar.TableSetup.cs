@@ -356,11 +356,11 @@ namespace GarlaNia.ObviVia
         }
 
         // This is Row #2 -  build with the column for the month-change buttons
-        TableCell wMonthChangeRonButtonRow = CreateHeaderRow (fHeaderTable2, HeaderButtonVertPlacement.NextToMonth,
+        TableCell wNextToMonthButtonRow = CreateHeaderRow (fHeaderTable2, HeaderButtonVertPlacement.NextToMonth,
               ref wPrevMonthCmd, ref wNextMonthCmd, ref wJumpBackCmd, ref wJumpForwardCmd, ref wCloseCmd, ref wHelpCmd);
         // The same locals are passed by ref to every row. A button whose cell was already made in
         // an earlier row stays non-null and is not created again.
-        AddMonthYearCell (wMonthChangeRonButtonRow, "_MonthYearLabel" );
+        AddMonthYearCell (wNextToMonthButtonRow, "_MonthYearLabel" );
 
         // Run if any BOTTOM header button is "showing".
         // Bottom is where "Row2" exists (First, Left or Right in horz), OR where XShowYear.BelowMonth applies
