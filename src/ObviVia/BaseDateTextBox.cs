@@ -1719,8 +1719,8 @@ namespace GarlaNia.ObviVia
                 fContextMenu.xItems.AddCommand(3, "{0}", "{0}", "{0}");
                 // Item 100 is a placeholder kept between the Special and Calendar commands until
                 // CleanupContextMenu removes it.
-                fContextMenu.xItems.AddCommand(100, "Temp", "", ""); // placeholder, removed by CleanupContextMenu
-                fContextMenu.xItems.AddCommand(20, "{0}", "{0}", "{0}");
+                fContextMenu.xItems.AddCommand((short)DateCommandIndex.Set, "Temp", "", ""); // placeholder, removed by CleanupContextMenu
+                fContextMenu.xItems.AddCommand((short)DateCommandIndex.Popup, "{0}", "{0}", "{0}");
                 fContextMenu.xItems.AddSeparator();
                 if (lUnneededShortDateChar != "d")
                 {
@@ -1767,9 +1767,9 @@ namespace GarlaNia.ObviVia
                     else
                         fContextMenu.xItems.RemoveByID(3);
                     if (xShowPopupB && xTrueBrowser.xSupportsPopupsB && fTrueBrowser.xSupportsPopupCalendarB)
-                        fContextMenu.xItems.UpdateMenuCommandTokens(20, xPopupCommandName, xPopupCommandKeys, GetPopupCalendarScript(pStartRangeControlId, pEndRangeControlId));
+                        fContextMenu.xItems.UpdateMenuCommandTokens((short)DateCommandIndex.Popup, xPopupCommandName, xPopupCommandKeys, GetPopupCalendarScript(pStartRangeControlId, pEndRangeControlId));
                     else
-                        fContextMenu.xItems.RemoveByID(20);
+                        fContextMenu.xItems.RemoveByID((short)DateCommandIndex.Popup);
 
                     if (lUnneededShortDateChar != "d")
                     {
@@ -1811,7 +1811,7 @@ namespace GarlaNia.ObviVia
         protected virtual void CleanupContextMenu()
         {
             // portion of initial context menu, remove since it has been replaced.
-            fContextMenu.xItems.RemoveByID(100);
+            fContextMenu.xItems.RemoveByID((short)DateCommandIndex.Set);
         }
         public virtual void BuildDefaultToolTip()
         {

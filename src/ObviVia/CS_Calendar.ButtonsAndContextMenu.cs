@@ -428,26 +428,26 @@ namespace GarlaNia.ObviVia {
         // The items are created with "{0}" placeholders only. Their order here fixes their menu
         // positions, and SetupContextMenu later fills in names, keys and scripts by ID or removes
         // the items.
-        fContextMenu.xItems.AddCommand(30, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.Apply, "{0}", "{0}", "{0}");
         if (Parent is PopupCalendar) {
           // Close command is only applicable for the PopupCalendar. It
           // has no effect on the CS_Calendar.
-          fContextMenu.xItems.AddCommand(31, "{0}", "{0}", "{0}");
+          fContextMenu.xItems.AddCommand((short)ClientCommands.Close, "{0}", "{0}", "{0}");
         }
         fContextMenu.xItems.AddSeparator();
-        fContextMenu.xItems.AddCommand(2, "{0}", "{0}", "{0}");
-        fContextMenu.xItems.AddCommand(32, "{0}", "{0}", "{0}");
-        fContextMenu.xItems.AddCommand(3, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.Today, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.Clear, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.Special, "{0}", "{0}", "{0}");
         // Item 100 is only a position marker. SetupContextMenu reads its position, removes it, and
         // lets the SpecialDates control insert its own date items at that spot.
         fContextMenu.xItems.AddCommand(100, "{0}", "{0}", "{0}");   // from SpecialDates control
-        fContextMenu.xItems.AddCommand(33, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.ShowSelection, "{0}", "{0}", "{0}");
         fContextMenu.xItems.AddSeparator();
-        fContextMenu.xItems.AddCommand(12, "{0}", "{0}", "{0}");
-        fContextMenu.xItems.AddCommand(13, "{0}", "{0}", "{0}");
-        fContextMenu.xItems.AddCommand(34, "{0}", "{0}", "{0}");
-        fContextMenu.xItems.AddCommand(35, "{0}", "{0}", "{0}");
-        fContextMenu.xItems.AddCommand(14, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.PrevMonth, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.NextMonth, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.JumpBackMonth, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.JumpForwardMonth, "{0}", "{0}", "{0}");
+        fContextMenu.xItems.AddCommand((short)ClientCommands.MonthYearPicker, "{0}", "{0}", "{0}");
         if (lOldItems != null) {
           // append original commands not handled by this component.
           foreach (object lItem in lOldItems) {
@@ -472,38 +472,38 @@ namespace GarlaNia.ObviVia {
           // which opens the same menu on left-click. If neither applies, the menu is hidden.
           if (xEnableContextMenuB || xHelpButtonHorzPlacement != HeaderButtonHorzPlacement.None) {
             // configure the context menu
-             fContextMenu.xItems.UpdateMenuCommandTokens(30,
+             fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.Apply,
               xApplyCommandName,
               PrepCMKeys(xApplyCommandKeys),
              "CSC_Apply('" + ClientID + "');");
             if (Parent is PopupCalendar) {
               // Close commad only supported by the PopupCalendar container:
-              fContextMenu.xItems.UpdateMenuCommandTokens(31,
+              fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.Close,
                   xCloseCommandName,
                   PrepCMKeys(xCloseCommandKeys),
                   "PDP_ClosePopup();");
             } else {
-              fContextMenu.xItems.RemoveByID(31);
+              fContextMenu.xItems.RemoveByID((short)ClientCommands.Close);
             }
-            fContextMenu.xItems.UpdateMenuCommandTokens(2,
+            fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.Today,
               xTodayCommandName,
               PrepCMKeys(xTodayCommandKeys),
               "CSC_ShowToday('" + ClientID + "', true);");
             if (xClearCommandAllowedB) {
-              fContextMenu.xItems.UpdateMenuCommandTokens(32,
+              fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.Clear,
                 xClearCommandName,
                 PrepCMKeys(xClearCommandKeys),
                 "CSC_SetNoSelection('" + ClientID + "', false, true);");
             } else {
-              fContextMenu.xItems.RemoveByID(32);
+              fContextMenu.xItems.RemoveByID((short)ClientCommands.Clear);
             }
             if (xSpecialDate != DateTime.MinValue) {
-              fContextMenu.xItems.UpdateMenuCommandTokens(3,
+              fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.Special,
                 xSpecialCommandName,
                 PrepCMKeys(xSpecialCommandKeys),
                 "CSC_ShowSpecial('" + ClientID + "', true);");
             } else {
-              fContextMenu.xItems.RemoveByID(3);
+              fContextMenu.xItems.RemoveByID((short)ClientCommands.Special);
             }
             // The marker's position must be read before it is removed. A position of -1, or a
             // missing SpecialDates control, means no date items are inserted.
@@ -513,40 +513,40 @@ namespace GarlaNia.ObviVia {
             if (lDatesPos > -1 && lSpecialDatesCtrl != null) {
               lSpecialDatesCtrl.UpdateContextMenu(fContextMenu, lDatesPos, "CSC_SetDate('" + ClientID + "', {0},{1},{2},true,false)", -1);
             }
-            fContextMenu.xItems.UpdateMenuCommandTokens(33,
+            fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.ShowSelection,
               xShowSelectionCommandName,
               PrepCMKeys(xShowSelectionCommandKeys),
               "CSC_ShowSelection('" + ClientID + "', true);");
-            fContextMenu.xItems.UpdateMenuCommandTokens(12,
+            fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.PrevMonth,
               xPrevMonthCommandName,
               PrepCMKeys(xPrevMonthCommandKeys),
               "CSC_ViewMonthByCount('" + ClientID + "',-1);");
-            fContextMenu.xItems.UpdateMenuCommandTokens(13,
+            fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.NextMonth,
               xNextMonthCommandName,
               PrepCMKeys(xNextMonthCommandKeys),
               "CSC_ViewMonthByCount('" + ClientID + "',1);");
             // The jump names show the unsigned count, while the scripts pass a signed count. For
             // example, xJumpBy = 6 yields -6 for jump back and 6 for jump forward.
             string lJumpBy = Convert.ToString(Math.Abs(xJumpBy));
-            fContextMenu.xItems.UpdateMenuCommandTokens(34,
+            fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.JumpBackMonth,
               String.Format(xJumpBackCommandName, "", lJumpBy),
               PrepCMKeys(xJumpBackCommandKeys),
               "CSC_ViewMonthByCount('" + ClientID + "', " + Convert.ToString(-xJumpBy) + ");");
-            fContextMenu.xItems.UpdateMenuCommandTokens(35,
+            fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.JumpForwardMonth,
               String.Format(xJumpForwardCommandName, "", lJumpBy),
               PrepCMKeys(xJumpForwardCommandKeys),
               "CSC_ViewMonthByCount('" + ClientID + "'," + xJumpBy + ");");
-            // Command 14 references fPopupMonthYearPicker, so it is only filled in when the picker
-            // is enabled and supported; otherwise the item is removed.
+            // The MonthYearPicker command references fPopupMonthYearPicker, so it is only filled in
+            // when the picker is enabled and supported; otherwise the item is removed.
             if (xEnableMonthYearPickerB && fTrueBrowser.xSupportsMonthYearPickerB && fTrueBrowser.xSupportsCalendarB) {
-              fContextMenu.xItems.UpdateMenuCommandTokens(14,
+              fContextMenu.xItems.UpdateMenuCommandTokens((short)ClientCommands.MonthYearPicker,
                   xMYPCommandName,
                   PrepCMKeys(xMYPCommandKeys),
                    "CSC_OnPopupMonthYearPicker('" + ClientID + "','" + fPopupMonthYearPicker.xMonthYearPicker.ClientID + "');" +
                     "PDP_OpenPopup('" + fPopupMonthYearPicker.ClientID + "_TG','" + 
                      fPopupMonthYearPicker.xMonthYearPicker.ClientID + "',false);");
             } else {
-              fContextMenu.xItems.RemoveByID(14);
+              fContextMenu.xItems.RemoveByID((short)ClientCommands.MonthYearPicker);
             }
             fContextMenu.Visible = true;
             // A default width is applied only when none is set, so a width configured on the menu
