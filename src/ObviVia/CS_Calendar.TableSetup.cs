@@ -486,25 +486,25 @@ namespace GarlaNia.ObviVia
           xHelpButtonVertPlacement, pVertPlacement );
       }
 
-      bool wProduceLiteralNextMonth = false;
+      bool wShowLeftInsetGapB = false;
       // The leading inset gap is created now to hold its position and is hidden below if no
       // left-side navigation cell follows it.
       TableCell wUnsetGapPrev = AddGapCell ( wHeaderRow, true, xHeaderButtonInset);
       // A Surround placement puts jump back on the left of the month and jump forward on the
       // right. Left puts both on the left.
-      wProduceLiteralNextMonth = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Surround,
-        xJumpButtonVertPlacement, pVertPlacement ) || wProduceLiteralNextMonth;
-      wProduceLiteralNextMonth = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Left,
-        xJumpButtonVertPlacement, pVertPlacement ) || wProduceLiteralNextMonth;
+      wShowLeftInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Surround,
+        xJumpButtonVertPlacement, pVertPlacement ) || wShowLeftInsetGapB;
+      wShowLeftInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Left,
+        xJumpButtonVertPlacement, pVertPlacement ) || wShowLeftInsetGapB;
       AddGapCell ( wHeaderRow,
         xJumpButtonVertPlacement == pVertPlacement && xJumpButtonHorzPlacement == HeaderButtonHorzPlacement.Left, xHeaderButtonPairGap );
-      wProduceLiteralNextMonth = AddCmdCell ( wHeaderRow, ref pJumpFwdCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Left,
-        xJumpButtonVertPlacement, pVertPlacement ) || wProduceLiteralNextMonth;
+      wShowLeftInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpFwdCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Left,
+        xJumpButtonVertPlacement, pVertPlacement ) || wShowLeftInsetGapB;
 
-      wProduceLiteralNextMonth = AddCmdCell ( wHeaderRow, ref pPrevCmd, xIncrementalButtonHorzPlacement, HeaderButtonHorzPlacement.Surround,
-        xIncrementalButtonVertPlacement, pVertPlacement ) || wProduceLiteralNextMonth;
-      wProduceLiteralNextMonth = AddCmdCell ( wHeaderRow, ref pPrevCmd, xIncrementalButtonHorzPlacement, HeaderButtonHorzPlacement.Left,
-        xIncrementalButtonVertPlacement, pVertPlacement ) || wProduceLiteralNextMonth;
+      wShowLeftInsetGapB = AddCmdCell ( wHeaderRow, ref pPrevCmd, xIncrementalButtonHorzPlacement, HeaderButtonHorzPlacement.Surround,
+        xIncrementalButtonVertPlacement, pVertPlacement ) || wShowLeftInsetGapB;
+      wShowLeftInsetGapB = AddCmdCell ( wHeaderRow, ref pPrevCmd, xIncrementalButtonHorzPlacement, HeaderButtonHorzPlacement.Left,
+        xIncrementalButtonVertPlacement, pVertPlacement ) || wShowLeftInsetGapB;
       AddGapCell ( wHeaderRow, xIncrementalButtonVertPlacement == pVertPlacement &&
         xIncrementalButtonHorzPlacement == HeaderButtonHorzPlacement.Left, xHeaderButtonPairGap  );
       // The next-month cell on the left is not counted toward showing the inset gap.
@@ -514,37 +514,37 @@ namespace GarlaNia.ObviVia
       // The inset gap is only shown when a jump button or the prev cell was placed on the left in
       // this row.
       if (wUnsetGapPrev != null)
-        wUnsetGapPrev.Visible = wProduceLiteralNextMonth;
+        wUnsetGapPrev.Visible = wShowLeftInsetGapB;
 
       // always setup the cell where the body of the header is:
       TableCell wMonthYearCell = new TableCell();
       wHeaderRow.Cells.Add ( wMonthYearCell );
       // End of first half of header
 
-      bool wProduceLiteralrNextMonth = false;
+      bool wShowRightInsetGapB = false;
       AddCmdCell ( wHeaderRow, ref pPrevCmd, xIncrementalButtonHorzPlacement,
         HeaderButtonHorzPlacement.Right, xIncrementalButtonVertPlacement, pVertPlacement );
       AddGapCell ( wHeaderRow, xIncrementalButtonVertPlacement == pVertPlacement &&
         xIncrementalButtonHorzPlacement == HeaderButtonHorzPlacement.Right, xHeaderButtonPairGap );
-      wProduceLiteralrNextMonth = AddCmdCell ( wHeaderRow, ref pNextCmd, xIncrementalButtonHorzPlacement,
-        HeaderButtonHorzPlacement.Right, xIncrementalButtonVertPlacement, pVertPlacement ) || wProduceLiteralrNextMonth;
-      wProduceLiteralrNextMonth = AddCmdCell ( wHeaderRow, ref pNextCmd, xIncrementalButtonHorzPlacement,
-        HeaderButtonHorzPlacement.Surround, xIncrementalButtonVertPlacement, pVertPlacement ) || wProduceLiteralrNextMonth;
+      wShowRightInsetGapB = AddCmdCell ( wHeaderRow, ref pNextCmd, xIncrementalButtonHorzPlacement,
+        HeaderButtonHorzPlacement.Right, xIncrementalButtonVertPlacement, pVertPlacement ) || wShowRightInsetGapB;
+      wShowRightInsetGapB = AddCmdCell ( wHeaderRow, ref pNextCmd, xIncrementalButtonHorzPlacement,
+        HeaderButtonHorzPlacement.Surround, xIncrementalButtonVertPlacement, pVertPlacement ) || wShowRightInsetGapB;
 
-      wProduceLiteralrNextMonth = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement,
-        HeaderButtonHorzPlacement.Right, xJumpButtonVertPlacement, pVertPlacement ) || wProduceLiteralrNextMonth;
+      wShowRightInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement,
+        HeaderButtonHorzPlacement.Right, xJumpButtonVertPlacement, pVertPlacement ) || wShowRightInsetGapB;
       AddGapCell ( wHeaderRow, xJumpButtonVertPlacement == pVertPlacement &&
         xJumpButtonHorzPlacement == HeaderButtonHorzPlacement.Right, xHeaderButtonPairGap );
-      wProduceLiteralrNextMonth = AddCmdCell ( wHeaderRow, ref pJumpFwdCmd, xJumpButtonHorzPlacement,
-        HeaderButtonHorzPlacement.Right, xJumpButtonVertPlacement, pVertPlacement ) || wProduceLiteralrNextMonth;
-      wProduceLiteralrNextMonth = AddCmdCell ( wHeaderRow, ref pJumpFwdCmd, xJumpButtonHorzPlacement,
-        HeaderButtonHorzPlacement.Surround, xJumpButtonVertPlacement, pVertPlacement ) || wProduceLiteralrNextMonth;
+      wShowRightInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpFwdCmd, xJumpButtonHorzPlacement,
+        HeaderButtonHorzPlacement.Right, xJumpButtonVertPlacement, pVertPlacement ) || wShowRightInsetGapB;
+      wShowRightInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpFwdCmd, xJumpButtonHorzPlacement,
+        HeaderButtonHorzPlacement.Surround, xJumpButtonVertPlacement, pVertPlacement ) || wShowRightInsetGapB;
 
       // because it is consistent behavior to show GAP cell, manually activate on browsers that produce "|"
       if (fTrueBrowser.xIEB && fTrueBrowser.xMacB)
-        wProduceLiteralrNextMonth = true;
+        wShowRightInsetGapB = true;
 
-      AddGapCell ( wHeaderRow, wProduceLiteralrNextMonth, xHeaderButtonInset );
+      AddGapCell ( wHeaderRow, wShowRightInsetGapB, xHeaderButtonInset );
 
       if ( fTrueBrowser.xSupportsContextMenuB )
       {
