@@ -378,7 +378,7 @@ namespace GarlaNia.ObviVia {
 				// don't accept more than the time.
 				base.Text = value.Trim() ;
 			} //set
-		} // xTime
+		} // Text
 
 		/// <summary>
 		/// Returns true when the control's Text property is empty.
@@ -1205,7 +1205,7 @@ namespace GarlaNia.ObviVia {
 				return this.fDateTimeFormatInfo; 
 			} //get
 			set { fDateTimeFormatInfo = value ; }
-		} // DateTimeFormatInfo
+		} // xDateTimeFormatInfo
 		#endregion 
 
 
@@ -1717,13 +1717,13 @@ namespace GarlaNia.ObviVia {
 			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Spd1", Convert.ToString(xAutoRepeatSpeed1)) ;
 			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Spd2", Convert.ToString(xAutoRepeatSpeed2)) ;
 
-			bool lTestb = this.xMinTime != TimeSpan.MinValue ;
+			bool lLimitSetB = this.xMinTime != TimeSpan.MinValue ;
 			// Limits are sent in whole seconds, so 1:30 becomes "5400". An unset minimum is sent
 			// as "0" and an unset maximum as "".
-			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Min", lTestb ? Convert.ToString(Convert.ToInt64(xMinTime.Ticks / TimeSpan.TicksPerSecond)) : "0") ;
+			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Min", lLimitSetB ? Convert.ToString(Convert.ToInt64(xMinTime.Ticks / TimeSpan.TicksPerSecond)) : "0") ;
 
-			lTestb = this.xMaxTime != TimeSpan.MinValue ;
-			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Max", lTestb ? Convert.ToString(Convert.ToInt64(xMaxTime.Ticks / TimeSpan.TicksPerSecond)) : "") ;
+			lLimitSetB = this.xMaxTime != TimeSpan.MinValue ;
+			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Max", lLimitSetB ? Convert.ToString(Convert.ToInt64(xMaxTime.Ticks / TimeSpan.TicksPerSecond)) : "") ;
 
 			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "ErrFC", CommonFunctions.GetWebColor(this.xErrorForeColor)) ;
 			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "OrigFC", CommonFunctions.GetWebColor(this.ForeColor)) ;
@@ -1901,7 +1901,7 @@ namespace GarlaNia.ObviVia {
 					fContextMenu.Visible = false ;
 				}
 			} //designmode
-		} // SetUpContextMenu 
+		} // SetupContextMenu
 		
 		/// <summary>
 		/// Put the full default tooltip with all commands and keystrokes to
@@ -2081,7 +2081,7 @@ namespace GarlaNia.ObviVia {
 				lImage.Attributes["onmouseout"] = "javascript: TMTB_ClickUp('" + lImage.ClientID + "','" + pUrl + "');" ;
 			} // if 
 
-		} // GetImage
+		} // GetCommandBtnImage
 		/// <summary>
 		/// Setup the help command button depending on xShowHelpButton.
 		/// </summary>
@@ -2178,7 +2178,7 @@ namespace GarlaNia.ObviVia {
 					throw new ArgumentException("The time is invalid.", lE ) ;
 				} // catch
 			} // else
-		} // CleanupDateValue
+		} // CleanupTimeValue
 
 		/// <summary>
 		/// Translates an non-standard time string into the standard format
@@ -2203,13 +2203,13 @@ namespace GarlaNia.ObviVia {
 			char lTimeSep = xDateTimeFormatInfo.TimeSeparator[0] ;
 			// A period is read as a decimal point only when the culture's separator is not a
 			// period. When the separator is '.', periods are ordinary separators and the
-			// decimal-hours path at 2090 can never run.
+			// decimal-hours path below can never run.
 			bool lTimeSepB = lTimeSep != '.';
 
 			// convert string into a fractal number OR a list of numbers without
 			// decimals.
 
-			bool lResecondsHasPeriodB = false,
+			bool lSecondsHasPeriodB = false,
 				lSecondsHasTimeSepB = false,
 				lSecondsHasNumbersB = false ;
 
@@ -2228,14 +2228,14 @@ namespace GarlaNia.ObviVia {
 				}
 				else if (lCh == '.') {
 					if (lTimeSepB == true) {
-						if (lResecondsHasPeriodB == true) {
+						if (lSecondsHasPeriodB == true) {
 							// A second period is rejected only in decimal mode. When '.' is the
 							// separator, any number of periods pass through here.
 							throw new ArgumentException("Illegal format. There are multiple periods in " + Text + ".") ;
 						}
 					}
 					lNewStr.Append(lCh) ;
-					lResecondsHasPeriodB = true ;
+					lSecondsHasPeriodB = true ;
 				} // if
 				else if (lCh == lTimeSep) {
 					lNewStr.Append(lCh) ;
@@ -2252,7 +2252,7 @@ namespace GarlaNia.ObviVia {
 			if (lTimeSepB == true) {
 				// Mixing a decimal point and a separator, as in "1.5:30", has no single meaning,
 				// so it is rejected.
-				if (lResecondsHasPeriodB == true) {
+				if (lSecondsHasPeriodB == true) {
 					if (lSecondsHasTimeSepB)
 						throw new ArgumentException("Illegal format. Contains both a period and time separator in " + Text + ".") ;
 				}
@@ -2261,7 +2261,7 @@ namespace GarlaNia.ObviVia {
 			// multiple decimal points.
 
 			int lHour = 0, lMinute = 0, lSecond = 0 ;			
-			if (lTimeSepB == true && lResecondsHasPeriodB == true) {
+			if (lTimeSepB == true && lSecondsHasPeriodB == true) {
 				// Decimal input such as "1.5" is split into hours, minutes and seconds by
 				// ConvertDecimalToHMS instead of by separators.
 				CommonFunctions.ConvertDecimalToHMS(Convert.ToDecimal(pStr), out lHour, out lMinute, out lSecond) ;
@@ -2274,7 +2274,7 @@ namespace GarlaNia.ObviVia {
 					pStr = AutoFillInTimeSeparators(this.xDateTimeFormatInfo, pStr) ;
 				}
 				string[] lStrs = pStr.Split(new char [] {lTimeSep});
-				// Hours have no upper bound here; values of 24 or more become days at 2116. An
+				// Hours have no upper bound here; values of 24 or more become days below. An
 				// empty part, as in ":30" or "9:", makes Convert.ToInt32 throw a FormatException,
 				// which CleanupTimeValue turns into an ArgumentException.
 				lHour = Convert.ToInt32(lStrs[0]) ;
@@ -2302,9 +2302,9 @@ namespace GarlaNia.ObviVia {
 
 			// Example: 27 hours gives 1 day and 3 hours. TimeSpanToString then shows 3:00 for a
 			// time of day, because the day is dropped, and 27:00 for a duration.
-			TimeSpan lTS = new TimeSpan( Convert.ToInt32(lHour/24), lHour % 24, lMinute, lSecond) ;
+			TimeSpan lTS = new TimeSpan( lHour/24, lHour % 24, lMinute, lSecond) ;
 			return TimeSpanToString(lTS) ;
-		} // NormalizeDateString
+		} // GetCleanedUpTimeString
 		/// <summary>
 		/// Expands the TimeSpans and formats them for human reaction. 
 		/// Tests the curret value of xTimeSpan is between the min and max ranges.
