@@ -17,21 +17,21 @@ namespace GarlaNia.ObviVia
 		{
       // The picker's child controls are rebuilt from scratch for each design-time render, so the
       // ones left from an earlier render are removed first.
-      MonthYearPicker yOwner = (MonthYearPicker) this.Component;
+      MonthYearPicker oOwner = (MonthYearPicker) this.Component;
 			try
 			{
-				if (yOwner.HasControls()) 
+				if (oOwner.HasControls()) 
 				{
-					yOwner.Controls.Clear();
+					oOwner.Controls.Clear();
 				}
 
         // RenderAtDesignTime has to run before base.GetDesignTimeHtml, because the base renders
         // whatever children exist at that moment.
-        yOwner.RenderAtDesignTime();
+        oOwner.RenderAtDesignTime();
         string r = base.GetDesignTimeHtml();
         // The children built for the preview are removed again, so the designer never keeps them
         // between renders.
-        yOwner.Controls.Clear();
+        oOwner.Controls.Clear();
 				return (r);
 			}
 			catch(System.Exception ex) 

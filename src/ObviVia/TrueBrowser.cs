@@ -650,7 +650,7 @@ namespace GarlaNia.ObviVia
 		        pFlagB = true;
 		        versionstr = "";
 		        bool end = false;
- 		        bool samedecimal = false;
+ 		        bool inVersion = false;
 
                 for (int i = offset + pVersionOffset + pSearch.Length;
                     !end && (i < fUserAgent.Length); i++)
@@ -658,12 +658,12 @@ namespace GarlaNia.ObviVia
                     char c = fUserAgent[i];
                     // For Apple's Fusion browser, version numbers use underscores… properly convert it to a
 				    // decimal version.
-				    if (samedecimal && c == '_') c = '.';
+				    if (inVersion && c == '_') c = '.';
                     if ((c == '.') || ((c >= '0') && (c <= '9')))
                     {
 					    versionstr = versionstr + c ;
-					    samedecimal = true;
-				    } else if (samedecimal) {
+					    inVersion = true;
+				    } else if (inVersion) {
 					    end = true;
 				    }
 			    }
