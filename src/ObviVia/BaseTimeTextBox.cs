@@ -1389,7 +1389,7 @@ namespace GarlaNia.ObviVia {
 		/// <returns></returns>
 		public virtual System.TimeSpan ConvertToTimeSpan(int pHours, int pMinutes, int pSeconds) {
 			// Hours of 24 or more are moved into days. 27 hours gives 1 day and 3 hours.
-			int lDays = Convert.ToInt32(pHours / 24) ;
+			int lDays = pHours / 24 ;
 			pHours = pHours % 24 ;
 			return new TimeSpan(lDays, pHours, pMinutes, pSeconds, 0) ;
 		} // ConvertToTimeSpan
@@ -1720,10 +1720,10 @@ namespace GarlaNia.ObviVia {
 			bool lLimitSetB = this.xMinTime != TimeSpan.MinValue ;
 			// Limits are sent in whole seconds, so 1:30 becomes "5400". An unset minimum is sent
 			// as "0" and an unset maximum as "".
-			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Min", lLimitSetB ? Convert.ToString(Convert.ToInt64(xMinTime.Ticks / TimeSpan.TicksPerSecond)) : "0") ;
+			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Min", lLimitSetB ? Convert.ToString(xMinTime.Ticks / TimeSpan.TicksPerSecond) : "0") ;
 
 			lLimitSetB = this.xMaxTime != TimeSpan.MinValue ;
-			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Max", lLimitSetB ? Convert.ToString(Convert.ToInt64(xMaxTime.Ticks / TimeSpan.TicksPerSecond)) : "") ;
+			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "Max", lLimitSetB ? Convert.ToString(xMaxTime.Ticks / TimeSpan.TicksPerSecond) : "") ;
 
 			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "ErrFC", CommonFunctions.GetWebColor(this.xErrorForeColor)) ;
 			CommonFunctions.AddCustomAttribute(this, pCustomAttributes, "OrigFC", CommonFunctions.GetWebColor(this.ForeColor)) ;

@@ -310,7 +310,7 @@ namespace GarlaNia.ObviVia
           }
       }
 
-      vDays += System.Convert.ToInt32(vHours / 24);
+      vDays += vHours / 24;
       vHours = vHours % 24;
 
       return new System.TimeSpan(vDays, vHours, vMinutes, vSeconds);

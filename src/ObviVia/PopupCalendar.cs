@@ -435,7 +435,7 @@ namespace GarlaNia.ObviVia
     }
     #endregion
 
-    #region GetTransferDataToCalendarFunction - overrid
+    #region GetTransferDataToCalendarFunction - override
     protected override string GetTransferDataToCalendarFunction() {
       // This replaces the base version, so any xOnPopup text is not prefixed here. The client call
       // returns vResult, which the CSC_TestInitializing step appended in the base OnPreRender

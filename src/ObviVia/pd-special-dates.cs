@@ -1006,7 +1006,7 @@ namespace GarlaNia.ObviVia
       {
          EnableViewState = false;
          //hide the control if its on UserControl when building the container's HTML page.
-         bool vHidden_IsPageAccessable = this.Page.Request != null;
+         bool vIsPageAccessibleB = this.Page.Request != null;
 
          DateTextBox vDateBox = GetDateTextBoxControl();
          SpecialDates vDates = (vDateBox != null) ? SpecialDates.GetSpecialDatesControl(this, vDateBox.xSpecialDatesControlID ) : null;
@@ -1040,14 +1040,14 @@ namespace GarlaNia.ObviVia
                // the server result is shown.
                EnableClientScript = false;
                //If no javascript support, hide the control during the first request on a UserControl
-               if (vHidden_IsPageAccessable &&
+               if (vIsPageAccessibleB &&
                    this.Page.IsPostBack == false) this.Visible = false;
             }
          }
          else
          {
             // Without a date box or a SpecialDates control the validator renders nothing.
-            if (vHidden_IsPageAccessable) this.Visible = false;
+            if (vIsPageAccessibleB) this.Visible = false;
          }
          // This runs after the settings above, so the base class sees the final EnableClientScript
          // and Visible values.
