@@ -1687,7 +1687,7 @@ namespace GarlaNia.ObviVia {
 			// Use the new calculated date, because it may be the TimeTextBox.
 			// Only for versions of msie 5.0 and later on windows. This fixes IE problems.
 			if (this.xTrueBrowser.xIEB && this.xTrueBrowser.xWindowsB  &&   this.xTrueBrowser.xVersion.CompareTo(new Version(5, 0))>-1)  {
-				this.Attributes["onclick"] = "javascript: PDP_GetById('" + this.ClientID.ToString() + "').focus();" ;
+				this.Attributes["onclick"] = "javascript: PDP_GetById('" + this.ClientID + "').focus();" ;
 			}
 		} 
 		/// <summary>
