@@ -5,7 +5,8 @@ using System.Web.UI.WebControls;
 namespace GarlaNia.ObviVia
 {
   /// <summary>
-  /// Provides the behavior for DurationValidator and TimeTextBoxValidator to share.
+  /// Provides the behavior that TimeTextBoxValidator, TimeTextBoxCompareValidator and
+  /// TimeTextBoxMinMaxValidator share.
   /// </summary>
   public abstract class BaseTimeTextBoxValidator : BaseValidator
   {
@@ -32,7 +33,7 @@ namespace GarlaNia.ObviVia
     {
       EnableViewState = false;
       // A null Request is taken to mean design mode.
-      bool boTestDesignMode = Page.Request != null;
+      bool boIsPageAccessible = Page.Request != null;
       BaseTimeTextBox boTimeControl = GetTimeTextBoxControl();
       if (boTimeControl != null)
       {
@@ -47,12 +48,12 @@ namespace GarlaNia.ObviVia
           // Without client validator support, the validator is hidden on first load and checked
           // only on the server after postback.
           EnableClientScript = false; // because this is done on the client side and we don't support that browser
-          if (boTestDesignMode && !Page.IsPostBack)
+          if (boIsPageAccessible && !Page.IsPostBack)
             Visible = false;
         }
       } else {
         // The validator is hidden when no time box is linked.
-        if (boTestDesignMode)
+        if (boIsPageAccessible)
           Visible = false;
       }
       base.OnPreRender(pE);
