@@ -360,12 +360,12 @@ namespace GarlaNia.ObviVia
 
 			// This is the key - we need a do/while loop so we can recheck the same item 
 			// and catch more overlaps. (This is because I allow Start and End to change.
-			bool lB = false;
+			bool lRecheckB = false;
 			// Item 1's end can shrink and its next neighbour can be removed or re-sorted, so the
 			// item at pPos+1 is checked again until no change asks for another pass.
 			do {
 
-				lB = false;
+				lRecheckB = false;
 
 				// UnselectablePrecedence determines which one takes over when the dates overlap:
 				// unselectable dates override selectable dates.
@@ -418,7 +418,7 @@ namespace GarlaNia.ObviVia
 								// 2nd range is useless because we wipe it out.
 								pSortedList.RemoveAt(pPos + 1);
 								lBSD2 = null;
-								lB = true;
+								lRecheckB = true;
 							}
 						}
 						else
@@ -449,14 +449,14 @@ namespace GarlaNia.ObviVia
 
 							}
 							// force a reloop in case the "previous Range" (the one we update) was the one who attacks this range
-							lB = true ;
+							lRecheckB = true ;
 
 
 						}
 					} // end of lBSD2 start <= lBSD1 end
 				} // end if last item check
 
-			} while (lB == true) ;
+			} while (lRecheckB == true) ;
 
 			// add selectable state to iteration list.
 			pFinalList.Add(lBSD1);
