@@ -518,21 +518,21 @@ namespace GarlaNia.ObviVia {
 			var wOuterTableRow = new TableRow();
 			fOuterTable.Rows.Add(wOuterTableRow);
 
-			// add the cell for the month area
-			var wMonthCell = new TableCell();
-			wOuterTableRow.Cells.Add(wMonthCell);
+			// add the left cell, which holds the month table unless the years go on the left
+			var wLeftCell = new TableCell();
+			wOuterTableRow.Cells.Add(wLeftCell);
 			fMonthTable = new Table();
 			fMonthTable.CellSpacing = 1;
-			wMonthCell.VerticalAlign = VerticalAlign.Top;
+			wLeftCell.VerticalAlign = VerticalAlign.Top;
 			fMonthTable.ID = this.ID + "_MonthTable";
 
-			// add the cell for the year area
-			var wYearCell = new TableCell();
-			wOuterTableRow.Cells.Add(wYearCell);
+			// add the right cell
+			var wRightCell = new TableCell();
+			wOuterTableRow.Cells.Add(wRightCell);
 			fYearTable = new Table();
 			fYearTable.CellSpacing = 1;
 			fYearTable.ID = this.ID + "_YearTable";
-			wYearCell.VerticalAlign = VerticalAlign.Top;
+			wRightCell.VerticalAlign = VerticalAlign.Top;
 
 			// switch order of the cells, based on position
 			YearTablePosition wPosition = xYearTablePosition;
@@ -549,14 +549,12 @@ namespace GarlaNia.ObviVia {
 				else
 					wPosition = YearTablePosition.Left;
 			}
-			// The first outer cell is named for months, but in Left mode it holds the year table.
-			// The variable names describe slots, not contents.
 			if ( wPosition == YearTablePosition.Right) {
-				wMonthCell.Controls.Add(fMonthTable);
-				wYearCell.Controls.Add(fYearTable);
+				wLeftCell.Controls.Add(fMonthTable);
+				wRightCell.Controls.Add(fYearTable);
 			} else {
-				wMonthCell.Controls.Add(fYearTable);
-				wYearCell.Controls.Add(fMonthTable);
+				wLeftCell.Controls.Add(fYearTable);
+				wRightCell.Controls.Add(fMonthTable);
 			}
 
 			fMonthTable.Font.MergeWith(Font);
@@ -686,8 +684,7 @@ namespace GarlaNia.ObviVia {
 		/// <summary>Builds the cells with the years for the grid.</summary>
     /// <returns>Client side ID of the selected cell</returns>
 		protected virtual string SetupYearTable() {
-      // The flag name says 5.5, but the test matches IE on Mac at version 5.1 or higher.
-      bool wIE55MacB = fTrueBrowser.xIEB && fTrueBrowser.xMacB && fTrueBrowser.xVersion.CompareTo(new System.Version(5,1)) >= 0;
+      bool wIE51PlusMacB = fTrueBrowser.xIEB && fTrueBrowser.xMacB && fTrueBrowser.xVersion.CompareTo(new System.Version(5,1)) >= 0;
 			string wID = "";
       string wMouseOverFontColor = CommonFunctions.GetWebColor( xMouseOverFontColor );
       string wMouseOverBorderColor = CommonFunctions.GetWebColor( xMouseOverBorderColor );
@@ -770,7 +767,7 @@ namespace GarlaNia.ObviVia {
           }
 				}
         // For IE 5.1 and later on Mac, an extra empty cell is added to every row.
-        if ( wIE55MacB ) {
+        if ( wIE51PlusMacB ) {
           TableCell wCell3 = new TableCell();
           wRow.Cells.Add(wCell3);
         }

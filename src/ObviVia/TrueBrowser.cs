@@ -511,7 +511,7 @@ namespace GarlaNia.ObviVia
 		            !(fVersion.CompareTo(new Version(2,0)) < 0)); // Handles 2 and above
 	            bool f_netscape_4_7plus_B = (fNetscapeNavB && 
 		            !(fVersion.CompareTo(new Version(4,7)) < 0)); // _ns_4_7plus_win_B
-	            bool f_ice_6_2plus_B = (fIceBrowserB && 
+	            bool f_ice_5_2plus_B = (fIceBrowserB && 
 		            !(fVersion.CompareTo(new Version(5,2)) < 0)); 
 
             // Do we have a fully functioning DOM?
@@ -526,23 +526,23 @@ namespace GarlaNia.ObviVia
                     fGeckoB || (fNetscapeNavB && !(fVersion.CompareTo(new Version(4,0)) < 0)) || // Only in this case, versions 4.0 AND GREATER 
                     (fOperaB && !(fVersion.CompareTo(new Version(4,0)) < 0)) || // supports JavaScript 1.2
                     fOperaPrestoB ||
-                    f_ice_6_2plus_B || fKonquerorB || fSafariB; // Opera 4 and plus - according to QA test 2001-08-21: supports JavaScript 1.2
+                    f_ice_5_2plus_B || fKonquerorB || fSafariB; // Opera 4 and plus - according to QA test 2001-08-21: supports JavaScript 1.2
 
                 fSupportsFocusOnTableB = f_ie_5plus_win_B;
 	            fSupportsInnerHTMLB = f_ie_4plus_win_B || f_ie_5plus_mac_B || 
-		            fGeckoB || f_konqueror_2plus_B || f_ice_6_2plus_B ||
+		            fGeckoB || f_konqueror_2plus_B || f_ice_5_2plus_B ||
 		            fOperaPrestoB || fSafariB;
 	            fSupportsMultilineTooltipB = f_ie_4plus_win_B || f_ie_5plus_mac_B;
 	            // Only Netscape Navigator, that is the "mozilla" fallback, is treated as a poor
 	            // DIV container.
 	            fDIVGoodContainerB = !fNetscapeNavB; // cuts off on the right. Not good
 	            fDIVSupportsStyleVisibilityB = f_ie_4plus_win_B || fGeckoB || f_opera_5plus_B || f_konqueror_2plus_B || 
-		            f_ice_6_2plus_B || f_ie_5plus_mac_B || fOperaPrestoB || fSafariB;
+		            f_ice_5_2plus_B || f_ie_5plus_mac_B || fOperaPrestoB || fSafariB;
 	            fDIVSupportsAbsolutePositioningB = f_ie_4plus_win_B || fGeckoB || f_opera_5plus_B || f_konqueror_2plus_B || 
-		            f_ice_6_2plus_B || f_ie_5plus_mac_B || fOperaPrestoB || fSafariB;
+		            f_ice_5_2plus_B || f_ie_5plus_mac_B || fOperaPrestoB || fSafariB;
 	            // Table supports style.width - doesn't support style.visibility.
 	            fTABLESupportsStyleWidthB = f_ie_4plus_win_B || f_ie_5plus_mac_B || 
-		            fGeckoB || f_opera_5plus_B || f_konqueror_2plus_B || f_ice_6_2plus_B || fOperaPrestoB || fSafariB;
+		            fGeckoB || f_opera_5plus_B || f_konqueror_2plus_B || f_ice_5_2plus_B || fOperaPrestoB || fSafariB;
 
 	            // Document does not support focus. Well, Opera 6 seems to support focus().
 	            if (f_ie_5plus_win_B || fGeckoB) {
