@@ -538,7 +538,7 @@ namespace GarlaNia.ObviVia {
           } else {
             switch (xCurrentDateFormat) {
               case DateFormat.Short: 
-                fCurrentDateLabel.Text = xSelectedDate.ToString (xDateTimeFormatInfo.ShortDatePattern);
+                fCurrentDateLabel.Text = xSelectedDate.ToString (xDateTimeFormatInfo.ShortDatePattern, xDateTimeFormatInfo);
                 break;
               case DateFormat.Abbreviated:
                 string formatString = xDateTimeFormatInfo.LongDatePattern;
@@ -546,10 +546,10 @@ namespace GarlaNia.ObviVia {
                 // pattern.
                 formatString = formatString.Replace("MMMM", "MMM");
                 formatString = formatString.Replace("dddd", "ddd");
-                fCurrentDateLabel.Text = xSelectedDate.ToString (formatString);
+                fCurrentDateLabel.Text = xSelectedDate.ToString (formatString, xDateTimeFormatInfo);
                 break;
               case DateFormat.Long:
-                fCurrentDateLabel.Text = xSelectedDate.ToString (xDateTimeFormatInfo.LongDatePattern);
+                fCurrentDateLabel.Text = xSelectedDate.ToString (xDateTimeFormatInfo.LongDatePattern, xDateTimeFormatInfo);
                 break;
             }
           }

@@ -89,6 +89,10 @@ public class CS_CalendarTests
     cal = Post("_Clear", c => c.xSelectedDate = new DateTime(2021, 3, 9), out changed, out _, "", Lynx);
     Assert.True(cal.xIsEmpty);
     Assert.Equal(1, changed);
+    // The current date in the footer is written in the calendar's own culture.
+    cal = new CS_Calendar { ID = "C1", xDateTimeFormatInfo = new System.Globalization.CultureInfo("fr-FR").DateTimeFormat,
+      xSelectedDate = new DateTime(2021, 3, 7), xCurrentDatePlacement = FooterRowPlacement.FirstRow, xCurrentDateFormat = DateFormat.Long };
+    Assert.Contains(">dimanche 7 mars 2021<", Rendering.AtDesignTime(cal, cal.RenderAtDesignTime, Lynx));
   }
 
   [Fact] // CAL-06: the header picker posts its month (1-12) and year
