@@ -252,7 +252,7 @@ namespace GarlaNia.ObviVia {
         }
 
         if (xShowWeekNumbersB) {
-          TableCell weekNumberCell = (TableCell) weekRow.Cells[0];
+          TableCell weekNumberCell = weekRow.Cells[0];
           currentWeek = gregorianCalendar.GetWeekOfYear (firstDayOnCalendar, fDateTimeFormatInfo.CalendarWeekRule, dayOfWeekAsEnum);
           // With some week rules the last days of a year report week 53 even though they belong to
           // week 1 of the next year. If the following week reports 2, show 1 instead.

@@ -174,7 +174,7 @@ namespace GarlaNia.ObviVia
       if ( fWeekRowCellWidth != "" )
         wWeekRowCellWidth = new Unit (fWeekRowCellWidth);
       else
-        wWeekRowCellWidth = new Unit ( (short)(100 / ( xShowWeekNumbersB ? 8 : 7 )), UnitType.Percentage );
+        wWeekRowCellWidth = new Unit ( 100 / ( xShowWeekNumbersB ? 8 : 7 ), UnitType.Percentage );
         // use percentages so each cell is the same width
 
       // Enumerate the rows
@@ -258,7 +258,7 @@ namespace GarlaNia.ObviVia
         if ( fWeekRowCellWidth != "" )
           wSize = new Unit (fWeekRowCellWidth);
         else
-          wSize = new Unit ( (short)(100 / ( xShowWeekNumbersB ? 8 : 7 )), UnitType.Percentage );
+          wSize = new Unit ( 100 / ( xShowWeekNumbersB ? 8 : 7 ), UnitType.Percentage );
           // use percentages so each cell is the same width
 
         fDayHeader.Visible = true;
@@ -640,7 +640,6 @@ namespace GarlaNia.ObviVia
         // enabled and the browser supports both the picker and the client calendar.
         pTableCell.Controls.Add(fPopupMonthYearPicker);
         fPopupMonthYearPicker.ID = ID + "_MYP";
-        MonthYearPicker wMYP = fPopupMonthYearPicker.xMonthYearPicker;
 
         // Patch the Label onclick
         wControl.Attributes["onclick"] = fPopupMonthYearPicker.GetOnClickScript();

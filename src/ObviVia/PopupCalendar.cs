@@ -80,7 +80,7 @@ namespace GarlaNia.ObviVia
         // Only a NestedCS_Calendar becomes the panel. The ID is derived from this control's ID,
         // e.g. "Cal1" gives "Cal1_PN".
         this.xPopupPanel = (NestedCS_Calendar)pObject;
-        ((Control)this.xPopupPanel).ID = ((Control) this).ID + "_PN";
+        ((Control)this.xPopupPanel).ID = this.ID + "_PN";
       } else {
         base.AddParsedSubObject (pObject);
       }
@@ -101,7 +101,7 @@ namespace GarlaNia.ObviVia
           lCalendar.xContextMenu.xLicensing = this.xLicensing;
 
         // Lower-cased enum name, e.g. NoApplyCmd becomes "noapplycmd".
-        lCalendar.Attributes["SelChgC"] = ((Enum)this.xSelectionChangeCloses).ToString().ToLower();
+        lCalendar.Attributes["SelChgC"] = this.xSelectionChangeCloses.ToString().ToLower();
         lCalendar.Attributes["IsPopup"] = "true";
 
         // xOnPopup is rebuilt from the transfer script and then the initialization test, which

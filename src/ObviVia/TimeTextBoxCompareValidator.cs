@@ -133,9 +133,6 @@ namespace GarlaNia.ObviVia
 
     protected override void OnPreRender(EventArgs pE)
     {
-      // A null Request is taken to mean design mode.
-      bool boDesignMode = (this.Page.Request == null);
-
       BaseTimeTextBox boCompareToControl = GetCompareTextBoxControl();
       if (boCompareToControl == null)
         Visible = false; // have to wait until its created
