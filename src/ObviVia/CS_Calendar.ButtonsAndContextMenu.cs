@@ -234,7 +234,7 @@ namespace GarlaNia.ObviVia {
         // tooltip. Any {1} in the original name must be consumed here.
         pCommandName = string.Format(pCommandName, "", lMonthCount);
 
-        String lPatchedPressedCSSClass = "";
+        String lClientImageID = "";
         pCmdCell.ID = ID + pIDName;
         pCmdCell.CssClass = pCSSClass;
         pCmdCell.HorizontalAlign = pHorizontalAlign;
@@ -270,7 +270,7 @@ namespace GarlaNia.ObviVia {
             // ClientID is then passed to SetupButtonPress as the element whose pressed state is
             // swapped.
             lImage.ID = lImage.UniqueID;
-            lPatchedPressedCSSClass = lImage.ClientID;
+            lClientImageID = lImage.ClientID;
           } else {
             // An empty label would collapse the cell, so a non-breaking space keeps the button
             // clickable.
@@ -292,7 +292,7 @@ namespace GarlaNia.ObviVia {
                 pCmdCell.Attributes["onclick"] = "JavaScript: CSC_OnClickMonthChangeCommands('" + ClientID + "','" + pCmdCell.ClientID + "', " + pMonthCount + ");";
               }
             }
-            CommonFunctions.SetupButtonPress(pCmdCell.Attributes, lPatchedPressedCSSClass, pCSSClass, pPressedCSSClass, pImageUrl);
+            CommonFunctions.SetupButtonPress(pCmdCell.Attributes, lClientImageID, pCSSClass, pPressedCSSClass, pImageUrl);
           }
         }
       }

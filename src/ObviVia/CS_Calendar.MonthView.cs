@@ -50,9 +50,9 @@ namespace GarlaNia.ObviVia {
       
       // Values that must be determined once globally for the entire function
 
-      long ticksOnDisplayDayOfWeek = -1, ticksToday;
+      long ticksSelectedDate = -1, ticksToday;
 
-      long ticksFirstCellDayOfMonth, ticksMinDate = -1,
+      long ticksCellDay, ticksMinDate = -1,
         ticksMaxDate, ticksSpecialDay;
       
 
@@ -66,7 +66,7 @@ namespace GarlaNia.ObviVia {
 
       bool formatSpecialDistinctB, formatWeekendSpecialB;
       bool unselectableSpecialB, outOfRangeB, twoDigitDaysB;
-      short weekendTicksPos, weekendTicksPos2;
+      short weekendPos, weekendPos2;
 
       bool showBreakLeftRightBordersB;
       string strOtherMonthDayCellBorderColor, strDayCellBorderColor;
@@ -166,19 +166,19 @@ namespace GarlaNia.ObviVia {
         calendarDay = firstDayOnCalendar.Day;
         // calendarMonthIndex is a relative counter, not a real month number. It is below
         // currentMonth for leading days from the previous month, equal inside the month and above
-        // it for trailing days. Line 476 raises it on each day 1, so it also works across a year
-        // boundary (January starts at 0).
+        // it for trailing days. The day loop below raises it on each day 1, so it also works
+        // across a year boundary (January starts at 0).
         calendarMonthIndex = currentMonth - 1;   // calendar month
       } else {
         calendarMonthIndex = currentMonth; // calendar month
       }      
 
       if (!xIsEmpty) {
-        ticksOnDisplayDayOfWeek = xSelectedDate.Ticks;
+        ticksSelectedDate = xSelectedDate.Ticks;
       }
       ticksToday = todaysDate.Ticks;
-      // the first day of the 1st row
-      ticksFirstCellDayOfMonth = firstDayOnCalendar.Ticks;
+      // the day of the cell being filled in, starting with the first day of the 1st row
+      ticksCellDay = firstDayOnCalendar.Ticks;
 
       // DateTime.MinValue means "not set" for the minimum, maximum, special date and today's date.
       if (xMinDate != DateTime.MinValue) {
@@ -210,14 +210,14 @@ namespace GarlaNia.ObviVia {
       // comparing days of week to improve the speed of the routine.
     
 
-      weekendTicksPos = 0;
-      weekendTicksPos2 = 6;
+      weekendPos = 0;
+      weekendPos2 = 6;
       if (firstDayOfWeekPos != 0) {
         // Columns holding Sunday and Saturday after the grid is shifted by the first day of week.
         // With Monday (1) first, Sunday is column 6 and Saturday column 5; with Saturday (6)
         // first, they are columns 1 and 0.
-        weekendTicksPos = Convert.ToInt16 (7 - firstDayOfWeekPos);
-        weekendTicksPos2 = Convert.ToInt16 (6 - firstDayOfWeekPos);
+        weekendPos = Convert.ToInt16 (7 - firstDayOfWeekPos);
+        weekendPos2 = Convert.ToInt16 (6 - firstDayOfWeekPos);
       }
       //--- prepare to use css border styles instead of the HTML borders
       showBreakLeftRightBordersB = (xWeekRowsCellSpacing != 0);
@@ -292,7 +292,7 @@ namespace GarlaNia.ObviVia {
 	  // defined min/max dates - this will override
 	  // every other setting not also known as an
 	  // "exclusion type special day".
-          outOfRangeB = ticksFirstCellDayOfMonth<ticksMinDate || ticksFirstCellDayOfMonth>ticksMaxDate;
+          outOfRangeB = ticksCellDay<ticksMinDate || ticksCellDay>ticksMaxDate;
           // The order of these branches sets precedence: hidden row, then out of range, then
           // hidden other-month day, selected, today, special, other month, plain day.
           if (secondRow) {
@@ -312,8 +312,8 @@ namespace GarlaNia.ObviVia {
             strTempDay = "&nbsp;";
             formatSpecialDistinctB = false;
             specialCellFormatWroteTextB = true;
-          } else if (ticksFirstCellDayOfMonth==ticksOnDisplayDayOfWeek) {
-            if (ticksOnDisplayDayOfWeek == ticksToday) {
+          } else if (ticksCellDay==ticksSelectedDate) {
+            if (ticksSelectedDate == ticksToday) {
               dayCell.CssClass=fSelectedTodayCSSClass;
               if (fSelectedTodayCSSClass == "") {
                 dayCell.Font.Bold = true;
@@ -327,13 +327,13 @@ namespace GarlaNia.ObviVia {
             // the SelectedCell attribute.
             selectedDateCtlUniqueID = dayCell.ID;
             formatWeekendSpecialB = xWeekendBackgroundOnSelectedCellB;
-          } else if (ticksFirstCellDayOfMonth==ticksToday) {
+          } else if (ticksCellDay==ticksToday) {
             dayCell.CssClass=fTodayCSSClass;
             if (fTodayCSSClass == "") {
               dayCell.Font.Bold = true;
             }
             formatWeekendSpecialB = xWeekendBackgroundOnTodayCellB;
-          } else if (fSpecialCSSClass != "" && ticksSpecialDay==ticksFirstCellDayOfMonth) {
+          } else if (fSpecialCSSClass != "" && ticksSpecialDay==ticksCellDay) {
             dayCell.CssClass=fSpecialCSSClass;
             formatWeekendSpecialB = xWeekendBackgroundOnSpecialCellB;
           } else if (calendarMonth!=currentMonth) {
@@ -346,9 +346,9 @@ namespace GarlaNia.ObviVia {
             dayCell.CssClass=fDayCSSClass;
             formatWeekendSpecialB = true;
           }
-          if (ticksSpecialDay == ticksFirstCellDayOfMonth)
+          if (ticksSpecialDay == ticksCellDay)
             dayCell.ToolTip=xSpecialCommandName;
-          else if (ticksFirstCellDayOfMonth==ticksToday)
+          else if (ticksCellDay==ticksToday)
             dayCell.ToolTip=xTodayCommandName;
 
           // When formatting for weekends is enabled,
@@ -359,8 +359,8 @@ namespace GarlaNia.ObviVia {
           // first day of week.
           if (formatWeekendSpecialB) {
             if (!xWeekendBackground.IsEmpty)
-              if (weekendTicksPos == dayPos ||
-                weekendTicksPos2 == dayPos)
+              if (weekendPos == dayPos ||
+                weekendPos2 == dayPos)
               dayCell.BackColor =  xWeekendBackground;
           }
 
@@ -389,7 +389,7 @@ namespace GarlaNia.ObviVia {
                 strSpecialCellFormatting = strDayCellFormatting;
 
               // The selected cell keeps its selected class over the special date's class.
-              if (ticksFirstCellDayOfMonth != ticksOnDisplayDayOfWeek) {
+              if (ticksCellDay != ticksSelectedDate) {
                 string strClass = "";
                 if (calendarMonthIndex==currentMonth) {
                   strClass = scSpecialDates.GetCssClass(specialDate);
@@ -450,13 +450,13 @@ namespace GarlaNia.ObviVia {
             cellRole = 13;
           } else if (!formatSpecialDistinctB) {
             cellRole = 12;
-          } else if (ticksFirstCellDayOfMonth==ticksToday) {
+          } else if (ticksCellDay==ticksToday) {
             cellRole = 2;
           } else if (calendarMonthIndex>currentMonth) {
             cellRole = 11;
           } else if (calendarMonthIndex<currentMonth) {
             cellRole = 10;
-          } else if (dayPos == weekendTicksPos || dayPos == weekendTicksPos2) {
+          } else if (dayPos == weekendPos || dayPos == weekendPos2) {
             cellRole =1;
           }
           // only write roles to modern browsers.
@@ -518,7 +518,7 @@ namespace GarlaNia.ObviVia {
           firstDayOnCalendar = firstDayOnCalendar.AddDays(1);
           // Use only the date so the tick comparisons match whole days.
           currentDateTime = firstDayOnCalendar.Date;
-          ticksFirstCellDayOfMonth = currentDateTime.Ticks;
+          ticksCellDay = currentDateTime.Ticks;
           calendarMonth = firstDayOnCalendar.Month;
           calendarYear = firstDayOnCalendar.Year;
           calendarDay = firstDayOnCalendar.Day;

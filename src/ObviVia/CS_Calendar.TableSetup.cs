@@ -489,7 +489,7 @@ namespace GarlaNia.ObviVia
       bool wShowLeftInsetGapB = false;
       // The leading inset gap is created now to hold its position and is hidden below if no
       // left-side navigation cell follows it.
-      TableCell wUnsetGapPrev = AddGapCell ( wHeaderRow, true, xHeaderButtonInset);
+      TableCell wLeftInsetGapCell = AddGapCell ( wHeaderRow, true, xHeaderButtonInset);
       // A Surround placement puts jump back on the left of the month and jump forward on the
       // right. Left puts both on the left.
       wShowLeftInsetGapB = AddCmdCell ( wHeaderRow, ref pJumpBackCmd, xJumpButtonHorzPlacement, HeaderButtonHorzPlacement.Surround,
@@ -513,8 +513,8 @@ namespace GarlaNia.ObviVia
 
       // The inset gap is only shown when a jump button or the prev cell was placed on the left in
       // this row.
-      if (wUnsetGapPrev != null)
-        wUnsetGapPrev.Visible = wShowLeftInsetGapB;
+      if (wLeftInsetGapCell != null)
+        wLeftInsetGapCell.Visible = wShowLeftInsetGapB;
 
       // always setup the cell where the body of the header is:
       TableCell wMonthYearCell = new TableCell();
