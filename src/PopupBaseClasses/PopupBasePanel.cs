@@ -40,7 +40,7 @@ namespace GarlaNia.PopupBaseClasses
         public Unit xTop {
             get{ return fTop;}
             set{ fTop = value;}
-        } // Top
+        } // xTop
         /// <summary>
         /// Sets the style 'left' to the panel enclosing the popups in
         /// Internet Explorer.
@@ -50,7 +50,7 @@ namespace GarlaNia.PopupBaseClasses
         public Unit xLeft {
             get{ return fLeft;}
             set{ fLeft = value;}
-        } // Left
+        } // xLeft
         /// <summary>
         /// Sets the style 'zIndex' to the panel enclosing the popups in
         /// Internet Explorer.

@@ -23,7 +23,7 @@ namespace GarlaNia.PopupBaseClasses
     /// chance for collisions.
     /// </summary>
     PopupToRight
-  } // enum HorizJust
+  } // enum HorizPosition
 
   /// <summary>
   /// Enumeration used to specify Vertical positioning relative to another 
@@ -47,7 +47,7 @@ namespace GarlaNia.PopupBaseClasses
     /// Keeps their tops aligned.
     /// </summary>
     TopSidesAlign
-  } // enum VertJust
+  } // enum VertPosition
 
   /// <summary>
   /// Specifies the positioning scheme used when moving an element.
