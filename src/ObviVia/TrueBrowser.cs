@@ -357,7 +357,7 @@ namespace GarlaNia.ObviVia
             
             try
             {
-            	int doff;
+            	int geckoPos;
 	            fUserAgent = pRequest.ServerVariables["HTTP_USER_AGENT"];
             	
             	// A missing header becomes "blank/1.0". It matches none of the browser names, so
@@ -440,18 +440,18 @@ namespace GarlaNia.ObviVia
 	            if (fUserAgent.IndexOf("applewebkit") == -1) {               
 		            // Only reached when "applewebkit" is absent, because WebKit agents contain
 		            // "like gecko" and would otherwise be taken as Gecko.
-		            doff = fUserAgent.IndexOf("gecko");
-		            fGeckoB = doff > -1;
+		            geckoPos = fUserAgent.IndexOf("gecko");
+		            fGeckoB = geckoPos > -1;
 		            if (fGeckoB)
 		            {
 		                int geckoDate;
-		                // The date is expected as "gecko/" plus eight digits. doff + 6 skips
-		                // "gecko/", and doff + 14 keeps Substring inside the string. For example
+		                // The date is expected as "gecko/" plus eight digits. geckoPos + 6 skips
+		                // "gecko/", and geckoPos + 14 keeps Substring inside the string. For example
 		                // "gecko/20030312" gives 20030312. A short or non-numeric date leaves
 		                // fGeckoVersionDate at 0, which fails the 20020826 test for time arrow
 		                // buttons.
-		                if (doff + 14 <= fUserAgent.Length &&
-		                    Int32.TryParse(fUserAgent.Substring(doff + 6, 8), out geckoDate))
+		                if (geckoPos + 14 <= fUserAgent.Length &&
+		                    Int32.TryParse(fUserAgent.Substring(geckoPos + 6, 8), out geckoDate))
 		                    fGeckoVersionDate = geckoDate;
                     }
 	            }
